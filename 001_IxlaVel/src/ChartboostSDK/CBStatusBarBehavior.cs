@@ -1,0 +1,12 @@
+/*
+ * Three status-bar handling options for the Chartboost SDK.
+ */
+namespace ChartboostSDK
+{
+	public enum CBStatusBarBehavior
+	{
+		Ignore,
+		RespectButtons,
+		Respect
+	}
+}
