@@ -266,7 +266,7 @@ public class CreateProfile : MonoBehaviour
 			// Skipped once y is exactly zero. Lerp only approaches zero, so without this check the
 			// move would keep running.
 			if(transform.localPosition.y != 0)
-				transform.position = new Vector3(transform.localPosition.x, Mathf.Lerp(transform.localPosition.y, 0, 0.2f), transform.localPosition.z);
+				transform.localPosition = new Vector3(transform.localPosition.x, Mathf.Lerp(transform.localPosition.y, 0, 0.2f), transform.localPosition.z);
 		}
 
 		/// <summary>

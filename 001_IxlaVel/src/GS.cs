@@ -64,7 +64,7 @@ public class GS : MonoBehaviour
     }
 
 
-    void Share(ButtonEventArgs args)
+    void Share(MenuEventArgs args)
     {
     }
 
@@ -92,7 +92,7 @@ public class GS : MonoBehaviour
         return _PGS.PlayerProgress.ConsecutiveDays;
     }
 
-    void ShowLeaderboard(ButtonEventArgs args)
+    void ShowLeaderboard(MenuEventArgs args)
     {
        
     }

@@ -248,13 +248,12 @@ public class GameLogic : MonoBehaviour
 
             travelDistance += Time.deltaTime * GameSpeed;
 
-            // Speed steps: 2 up to 50 points, 2.25 for 51-100, 2.5 for 101-149, 2.75 above 150. At
-            // exactly 150 none match and the previous value is kept.
+            // Speed steps: 2 up to 50 points, 2.25 for 51-100, 2.5 for 101-150, 2.75 above 150.
             if (Score > 50 && Score <= 100)
             {
                 GameSpeed = 2.25f;
             }
-            else if (Score > 100 && Score < 150)
+            else if (Score > 100 && Score <= 150)
             {
                 GameSpeed = 2.5f;
             }
@@ -457,13 +456,11 @@ public class GameLogic : MonoBehaviour
 	{
 		if (GetComponent<Rigidbody>().velocity.y > 0)
 		{
-			// Time.time grows over the run, so the Slerp factor soon passes 1 and the tilt becomes
-			// instant.
-			transform.rotation = Quaternion.Slerp(transform.rotation, upRotation, rotSpeed * Time.time);
+			transform.rotation = Quaternion.Slerp(transform.rotation, upRotation, rotSpeed * Time.deltaTime);
 		}
 		else if (GetComponent<Rigidbody>().velocity.y < 0)
 		{
-			transform.rotation = Quaternion.Slerp(transform.rotation, downRotation, rotSpeed * Time.time);
+			transform.rotation = Quaternion.Slerp(transform.rotation, downRotation, rotSpeed * Time.deltaTime);
 		}
 	}
 }

@@ -157,9 +157,7 @@ public class PauseButtonScript : MonoBehaviour
 	void Music()
 	{
 		print("music");
-		// This reads a missing key as 0, the opposite of the default used elsewhere, so the first
-		// toggle turns sound on rather than off.
-		if (PlayerPrefs.GetInt("playsound", 0) == 1)
+		if (PlayerPrefs.GetInt("playsound", 1) == 1)
 		{
 			PlayerPrefs.SetInt("playsound", 0);
 		}

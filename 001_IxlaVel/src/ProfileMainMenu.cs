@@ -125,6 +125,7 @@ public class ProfileMainMenu : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		NotificationCentre.AddObserver(this, "OnProfile");
 		ProfileDialogBox.SetActive(false);
 
 		// Status is compared case-insensitively, and "logout" means the player is a guest.
@@ -230,7 +231,7 @@ public class ProfileMainMenu : MonoBehaviour
 						if (!string.IsNullOrEmpty(TMLastName.text))
 						{
 							keyboard.text = TMLastName.text;
-							FirstName = TMLastName.text;
+							LastName = TMLastName.text;
 						}
 						isMoveScreen = true;
 						camYOffset = _PGS.CamYKeyboard;
@@ -387,7 +388,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(FirstName.ToCharArray()[i]) > 255)
 								{
-									FirstName.Remove(i, 1);
+									FirstName = FirstName.Remove(i--, 1);
 								}
 							}
 
@@ -395,7 +396,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(LastName.ToCharArray()[i]) > 255)
 								{
-									LastName.Remove(i, 1);
+									LastName = LastName.Remove(i--, 1);
 								}
 							}
 
@@ -431,7 +432,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(FirstName.ToCharArray()[i]) > 255)
 								{
-									FirstName.Remove(i, 1);
+									FirstName = FirstName.Remove(i--, 1);
 								}
 							}
 
@@ -439,7 +440,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(LastName.ToCharArray()[i]) > 255)
 								{
-									LastName.Remove(i, 1);
+									LastName = LastName.Remove(i--, 1);
 								}
 							}
 
@@ -454,7 +455,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(OldPassword.ToCharArray()[i]) > 255)
 								{
-									OldPassword.Remove(i, 1);
+									OldPassword = OldPassword.Remove(i--, 1);
 								}
 							}
 
@@ -462,7 +463,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(NewPassword.ToCharArray()[i]) > 255)
 								{
-									NewPassword.Remove(i, 1);
+									NewPassword = NewPassword.Remove(i--, 1);
 								}
 							}
 
@@ -470,7 +471,7 @@ public class ProfileMainMenu : MonoBehaviour
 							{
 								if (Convert.ToInt32(RetypePassword.ToCharArray()[i]) > 255)
 								{
-									RetypePassword.Remove(i, 1);
+									RetypePassword = RetypePassword.Remove(i--, 1);
 								}
 							}
 
@@ -682,7 +683,7 @@ public class ProfileMainMenu : MonoBehaviour
 		{
 			string lname = keyboard.text;
 			TMLastName.text = lname;
-			FirstName = lname;
+			LastName = lname;
 			isLastName = false;
 			isMoveScreen = false;
 		}

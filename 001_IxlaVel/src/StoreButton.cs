@@ -15,6 +15,10 @@ public class StoreButton : MonoBehaviour {
         isRestore = false;
         GoogleIAB.init("YOUR_GOOGLE_PLAY_LICENSE_KEY");
         productIDs = new string[] { "buy50coins.redsputter", "buy2planes.redsputter", "removeads.redsputter" };
+        NotificationCentre.AddObserver(this, "removeAds");
+        NotificationCentre.AddObserver(this, "planePurchase");
+        NotificationCentre.AddObserver(this, "coinPurchase");
+        NotificationCentre.AddObserver(this, "restorePurchaseFun");
 
     }
 

@@ -98,14 +98,14 @@ namespace IxlaVel.Gaming.Engine
                     if (oTemp != null)
                     {
                         // TryParse sets the channel to 0 when the text is not a number. Values
-                        // above 2 are treated as 0 to 255 and divided by 256, so 120 gives 0.46875
-                        // and 255 about 0.996. Values above 1 up to 2 clamp to 1. The result is
+                        // above 2 are treated as 0 to 255 and divided by 255, so 120 gives about 0.47
+                        // and 255 gives 1. Values above 1 up to 2 clamp to 1. The result is
                         // then made non-negative, so -0.5 becomes 0.5. Green, blue and alpha
                         // follow the same steps.
                         float.TryParse(oTemp.InnerText, out fontcolr_r);
                         if (fontcolr_r > 2)
                         {
-                            fontcolr_r = fontcolr_r / 256;
+                            fontcolr_r = fontcolr_r / 255;
                         }
                         else if (fontcolr_r > 1)
                         {
@@ -120,7 +120,7 @@ namespace IxlaVel.Gaming.Engine
                         float.TryParse(oTemp.InnerText, out fontcolr_g);
                         if (fontcolr_g > 2)
                         {
-                            fontcolr_g = fontcolr_g / 256;
+                            fontcolr_g = fontcolr_g / 255;
                         }
                         else if (fontcolr_g > 1)
                         {
@@ -135,7 +135,7 @@ namespace IxlaVel.Gaming.Engine
                         float.TryParse(oTemp.InnerText, out fontcolr_b);
                         if (fontcolr_b > 2)
                         {
-                            fontcolr_b = fontcolr_b / 256;
+                            fontcolr_b = fontcolr_b / 255;
                         }
                         else if (fontcolr_b > 1)
                         {
@@ -150,7 +150,7 @@ namespace IxlaVel.Gaming.Engine
                         float.TryParse(oTemp.InnerText, out fontcolr_a);
                         if (fontcolr_a > 2)
                         {
-                            fontcolr_a = fontcolr_a / 256;
+                            fontcolr_a = fontcolr_a / 255;
                         }
                         else if (fontcolr_a > 1)
                         {

@@ -103,7 +103,7 @@ public class Leaderboards
 		}			
 		
 		if(lBoard != null) {
-			// AddBestTime sorts but never trims, so time boards grow without limit.
+			// AddBestTime sorts as a time and then trims to MaxScoresToStore.
 			lBoard.AddBestTime(userName, timeDuration);						
 		}		
 	}
@@ -198,13 +198,13 @@ public class Leaderboards
 [XmlIncludeAttribute(typeof(Score))]
 public class Leaderboard
 {
-	[XmlAttribute("ID", typeof(string))]
+	[XmlAttribute("ID")]
 	public string ID;	
 
-	[XmlAttribute("Name", typeof(string))]
+	[XmlAttribute("Name")]
 	public string Name;
 	
-	[XmlAttribute("MaxScores", typeof(int))]
+	[XmlAttribute("MaxScores")]
 	public int MaxScoresToStore;
 	
 	[XmlAttribute("Type")]
@@ -271,7 +271,7 @@ public class Leaderboard
 	{				  
 		// Uses TimeSpan's invariant string form, e.g. 00:01:30, which TimeSpan.Parse reads back.
 		Scores.Add(new Score(name, bestTime.ToString()));              
-		ShortBestTime();
+		SortScore();
 	}
 		
 	/// <summary>

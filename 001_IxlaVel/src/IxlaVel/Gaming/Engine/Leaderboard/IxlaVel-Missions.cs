@@ -142,8 +142,6 @@ public class Missions
 		List<UnloackMission> unlockMission = new List<UnloackMission>();
 		
 		foreach(Mission myMission in MyMission) {
-			// Unlocks every child that names this master on any successful report, even before the
-			// master completes.
 			if(myMission.MasterMission == arData.ID) {
 
 				myMission.IsLocked = false;
@@ -160,28 +158,28 @@ public class Missions
 public class Mission
 {
 	#region Variables
-	[XmlAttribute("Sequence", typeof(int))]
+	[XmlAttribute("Sequence")]
 	public int Sequence;
 	
-	[XmlAttribute("ID", typeof(string))]
+	[XmlAttribute("ID")]
 	public string ID;
 	
-	[XmlAttribute("Name", typeof(string))]
+	[XmlAttribute("Name")]
 	public string Name;
 	
-	[XmlAttribute("Progress", typeof(float))]
+	[XmlAttribute("Progress")]
 	public float Progress;
 	
-	[XmlAttribute("Target", typeof(float))]
+	[XmlAttribute("Target")]
 	public float TargetValue;
 	
-	[XmlAttribute("Completed", typeof(bool))]
+	[XmlAttribute("Completed")]
 	public bool IsCompleted;
 	
-	[XmlAttribute("Locked", typeof(bool))]
+	[XmlAttribute("Locked")]
 	public bool IsLocked;
 	
-	[XmlAttribute("MasterMission", typeof(string))]
+	[XmlAttribute("MasterMission")]
 	public string MasterMission;
 	#endregion Variables
 
@@ -267,7 +265,7 @@ public class Mission
 			IsCompleted = true;
 		}
 		
-		return new MissionReturn(ID);
+		return new MissionReturn(IsCompleted ? ID : null);
 	}
 }
 

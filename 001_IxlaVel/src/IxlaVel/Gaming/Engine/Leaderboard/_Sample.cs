@@ -168,7 +168,7 @@ public class Achievements
 			// A child unlocks once its master has been completed at least MasterAchievementTime
 			// times; with the default 1 and Time 0, no child matches.
 			if(myAchivement.MasterAchievement == arData.ID &&
-			   myAchivement.MasterAchievementTime >= arData.Time) {
+			   arData.Time >= myAchivement.MasterAchievementTime) {
 
 				// Unlocking changes only the lock; child progress is left as it was.
 				myAchivement.IsLocked = false;
@@ -191,28 +191,28 @@ public class Achievement
 	[XmlAttribute("ID")]
 	public string ID;
 	
-	[XmlAttribute("Point", typeof(float))]
+	[XmlAttribute("Point")]
 	public float Points;
 	
-	[XmlAttribute("Progress", typeof(float))]
+	[XmlAttribute("Progress")]
 	public float Progress;
 	
-	[XmlAttribute("IsCompleted", typeof(bool))]
+	[XmlAttribute("IsCompleted")]
 	public bool IsCompletedOnce;
 	
-	[XmlAttribute("Can Achieve Multipletime", typeof(bool))]
+	[XmlAttribute("Can Achieve Multipletime")]
 	public bool IsAchieveMultiTime;
 	
-	[XmlAttribute("Achieved Time", typeof(int))]
+	[XmlAttribute("Achieved Time")]
 	public int NoAchieves;
 	
-	[XmlAttribute("Locked", typeof(bool))]
+	[XmlAttribute("Locked")]
 	public bool IsLocked;
 	
-	[XmlAttribute("Master Achievement", typeof(string))]
+	[XmlAttribute("Master Achievement")]
 	public string MasterAchievement;
 	
-	[XmlAttribute("Master Achievement Time", typeof(int))]
+	[XmlAttribute("Master Achievement Time")]
 	public int MasterAchievementTime;
 	#endregion Variables
 

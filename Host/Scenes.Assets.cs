@@ -1,0 +1,42 @@
+/*
+ * Assets in the Resources folder that the engine library loads by path: the message box parts (button and tint
+ * prefabs, the model whose two child meshes are the box and the button, their materials).
+ */
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void RegisterSharedAssets()
+	{
+		// The model: first child the box background (4 x 2), second child the button (1.2 x 0.5).
+		EngineHost.RegisterAsset("_Models/UI/Comman/uiMesMassgae", EngineHost.Prefab("uiMesMassgae", root =>
+		{
+			ModelMesh("Background", root, 4, 2);
+			ModelMesh("Button", root, 1.2f, 0.5f);
+		}));
+		EngineHost.RegisterAsset("_Models/UI/Comman/Materials/uiMatMessageBackground", new Material { name = "uiMatMessageBackground" });
+		EngineHost.RegisterAsset("_Models/UI/Comman/Materials/uiMatMessageButton", new Material { name = "uiMatMessageButton" });
+		EngineHost.RegisterAsset("Prefabs/Engine/TintScreen", EngineHost.Prefab("TintScreen", root =>
+		{
+			root.AddComponent<MeshFilter>();
+			root.AddComponent<MeshRenderer>();
+		}));
+		EngineHost.RegisterAsset("Prefabs/Engine/MessageButton", EngineHost.Prefab("MessageButton", root =>
+		{
+			root.AddComponent<MeshFilter>();
+			root.AddComponent<MeshRenderer>();
+			root.AddComponent<MessageButton>();
+		}));
+		// "Fonts/Message" and "Fonts/MessageButtonText" are loaded both as Font and as Material by the same untyped
+		// call, which no single asset can answer: they stay unregistered, so the Font is null and the text renderer
+		// keeps its blank material.
+	}
+
+	/// <summary>A child carrying a MeshFilter whose mesh has bounds of that size.</summary>
+	static void ModelMesh(string name, GameObject parent, float width, float height)
+	{
+		Mesh mesh = new Mesh();
+		mesh.bounds = new Bounds(Vector3.zero, new Vector3(width, height, 0));
+		Obj(name, parent).AddComponent<MeshFilter>().mesh = mesh;
+	}
+}

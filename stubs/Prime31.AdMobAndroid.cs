@@ -1,0 +1,32 @@
+/*
+ * Stand-in for a third-party Android plugin's banner ads. Each call prints an "[ad]" line.
+ */
+using System;
+
+public enum AdMobAndroidAd
+{
+	smartBanner
+}
+
+public enum AdMobAdPlacement
+{
+	BottomCenter
+}
+
+public static class AdMobAndroid
+{
+	public static void createBanner(AdMobAndroidAd type, AdMobAdPlacement placement)
+	{
+		Console.WriteLine("[ad] banner " + type + " at " + placement);
+	}
+
+	public static void hideBanner(bool shouldHide)
+	{
+		Console.WriteLine("[ad] banner " + (shouldHide ? "hidden" : "shown"));
+	}
+
+	public static void destroyBanner()
+	{
+		Console.WriteLine("[ad] banner destroyed");
+	}
+}

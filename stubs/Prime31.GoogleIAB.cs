@@ -1,0 +1,69 @@
+/*
+ * Stand-in for a third-party Android plugin's in-app billing. It takes no payments: the inventory query succeeds
+ * with no purchases, and every purchase or consume fails. Each call prints a "[billing]" line and its event fires at once.
+ */
+using System;
+using System.Collections.Generic;
+
+public static class GoogleIAB
+{
+	public static void init(string publicKey)
+	{
+		Console.WriteLine("[billing] init");
+	}
+
+	public static void queryInventory(string[] skus)
+	{
+		Console.WriteLine("[billing] query inventory " + string.Join(", ", skus) + " -> no purchases");
+		GoogleIABManager.QueryInventorySucceeded();
+	}
+
+	public static void purchaseProduct(string sku)
+	{
+		Console.WriteLine("[billing] purchase " + sku + " -> unpaid");
+		GoogleIABManager.PurchaseFailed("unpaid: the billing stand-in takes no payments");
+	}
+
+	public static void consumeProduct(string sku)
+	{
+		Console.WriteLine("[billing] consume " + sku + " -> not owned");
+		GoogleIABManager.ConsumePurchaseFailed("not owned: " + sku);
+	}
+}
+
+public class GoogleIABManager
+{
+	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
+	public static event Action<string> queryInventoryFailedEvent;
+	public static event Action<GooglePurchase> purchaseSucceededEvent;
+	public static event Action<string> purchaseFailedEvent;
+	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+	public static event Action<string> consumePurchaseFailedEvent;
+
+	internal static void QueryInventorySucceeded()
+	{
+		if (queryInventorySucceededEvent != null)
+		{
+			queryInventorySucceededEvent(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
+		}
+	}
+
+	internal static void PurchaseFailed(string error)
+	{
+		if (purchaseFailedEvent != null) purchaseFailedEvent(error);
+	}
+
+	internal static void ConsumePurchaseFailed(string error)
+	{
+		if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(error);
+	}
+}
+
+public class GooglePurchase
+{
+	public string productId { get; private set; }
+}
+
+public class GoogleSkuInfo
+{
+}
