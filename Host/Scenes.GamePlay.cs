@@ -83,7 +83,7 @@ public static partial class Scenes
 		logic.soundController = soundController;
 		logic.Music = musicButtons;
 		logic.coin = coin;
-		logic.rotSpeed = 0.05f;
+		logic.rotSpeed = 5;
 		logic.CoinSound = new AudioClip("Coin");
 
 		// Always active: pause, resume countdown and the music toggle.

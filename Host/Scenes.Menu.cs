@@ -40,12 +40,15 @@ public static partial class Scenes
 		select.BuyTint1 = Obj("BuyTint1", null, -5, 5, -1);
 		select.BuyTint2 = Obj("BuyTint2", null, 0, 5, -1);
 		select.BuyButton = NotifyButton("BuyButton", null, 5, 5, "planePurchase", "ButtonBuy");
-		select.PlaneBG1 = NotifyButton("PlaneBG1", null, -5, 5, "planePurchase");
-		select.PlaneBG2 = NotifyButton("PlaneBG2", null, 0, 5, "planePurchase");
-		select.PlaneBG1.transform.localPosition = new Vector3(-5, 5, 1);
-		select.PlaneBG2.transform.localPosition = new Vector3(0, 5, 1);
-		select.PlaneBG1.GetComponent<Button>().enabled = false;
-		select.PlaneBG2.GetComponent<Button>().enabled = false;
+		// The backgrounds behind Plane2 and Plane3 (z 1); their Buttons are off until the planes are bought.
+		select.PlaneBG1 = Box(Obj("PlaneBG1", null, -5, 5, 1));
+		select.PlaneBG2 = Box(Obj("PlaneBG2", null, 0, 5, 1));
+		foreach (GameObject bg in new[] { select.PlaneBG1, select.PlaneBG2 })
+		{
+			Button button = bg.AddComponent<Button>();
+			button.FunctionName = "planePurchase";
+			button.enabled = false;
+		}
 		Tappable("Twitter", null, -10, -5);
 		Tappable("GPlus", null, -7, -5);
 		Tappable("Facebook", null, -4, -5);
@@ -80,6 +83,7 @@ public static partial class Scenes
 		ProfileMainMenu menu = Obj("ProfileMainMenu").AddComponent<ProfileMainMenu>();
 		menu.ProfileCam = cam.GetComponent<Camera>();
 		menu.ProfilePictureMat = new Material();
+		menu.DefaultProfilePic = new Texture2D();
 		menu.FontMat = new Material[] { new Material(), new Material() };
 		menu.IsCloseButton = true;
 		NotifyButton("ProfileButton", null, 10, 5, "OnProfile");

@@ -1,5 +1,5 @@
 /*
- * Stand-in for a third-party Android plugin's banner ads. Each call prints an "[ad]" line.
+ * Stand-in for a third-party Android plugin's banner ads. Each call that changes the banner prints an "[ad]" line.
  */
 using System;
 
@@ -15,14 +15,21 @@ public enum AdMobAdPlacement
 
 public static class AdMobAndroid
 {
+	static bool hidden;
+
 	public static void createBanner(AdMobAndroidAd type, AdMobAdPlacement placement)
 	{
+		hidden = false;
 		Console.WriteLine("[ad] banner " + type + " at " + placement);
 	}
 
 	public static void hideBanner(bool shouldHide)
 	{
-		Console.WriteLine("[ad] banner " + (shouldHide ? "hidden" : "shown"));
+		if (hidden != shouldHide)
+		{
+			hidden = shouldHide;
+			Console.WriteLine("[ad] banner " + (shouldHide ? "hidden" : "shown"));
+		}
 	}
 
 	public static void destroyBanner()
