@@ -21,6 +21,7 @@ public static partial class Scenes
 
 		Cameras();
 		Obj("ShowAdsNew").AddComponent<ShowAdsNew>();
+		Obj("FuseBoxxInit").AddComponent<FuseBoxxInit>().FuseBoxKey = "ANALYTICS_KEY_PLACEHOLDER";
 		Obj("FuseBoxxAnalytics").AddComponent<FuseBoxxAnalytics>();
 		GameObject sound = Obj("SoundController");
 		AudioSource effects = sound.AddComponent<AudioSource>();

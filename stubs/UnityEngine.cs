@@ -1575,6 +1575,11 @@ namespace UnityEngine
 			this.a = a;
 		}
 
+		public override string ToString()
+		{
+			return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
+		}
+
 		public static Color green => new Color(0, 1, 0, 1);
 
 		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);

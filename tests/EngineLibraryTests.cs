@@ -170,6 +170,7 @@ public class EngineLibraryTests : GameTest
 	[Fact]
 	public void Job29_ProgressPerProfileUpgradedAndChores()
 	{
+		// Another profile saved last, so only a load by profile gives the guest its 42 coins.
 		foreach (var (profile, coins) in new[] { ("Guest", 42f), ("other@mail.com", 7f) })
 		{
 			_PGS.CurrentProfile.EMailID = profile;

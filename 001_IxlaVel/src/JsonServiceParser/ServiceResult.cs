@@ -1,10 +1,9 @@
 /*
- * Fetches a URL of the game's web service and gives its JSON reply as a dictionary of strings. Any
- * failure gives an empty dictionary, never null.
+ * Fetches a URL of the game's web service (through the system's proxy setting) and gives its JSON
+ * reply as a dictionary of strings. Any failure gives an empty dictionary, never null.
  */
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
 using System.Text.Json;
 
@@ -17,14 +16,7 @@ namespace JsonServiceParser
 			Dictionary<string, string> result = new Dictionary<string, string>();
 			try
 			{
-				HttpClientHandler handler = new HttpClientHandler();
-				string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
-				if (!string.IsNullOrEmpty(proxy))
-				{
-					handler.Proxy = new WebProxy(proxy);
-					handler.UseProxy = true;
-				}
-				using (HttpClient client = new HttpClient(handler))
+				using (HttpClient client = new HttpClient())
 				{
 					client.Timeout = TimeSpan.FromSeconds(15);
 					string json = client.GetStringAsync(url).GetAwaiter().GetResult();
