@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using IxlaVel.Gaming.Engine;
 using UnityEngine;
 using Xunit;
@@ -50,14 +51,19 @@ public abstract class GameTest : IDisposable
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !field.IsLiteral)
+				if (!field.IsInitOnly && !field.IsLiteral)
 				{
-					field.SetValue(null, null);
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 				}
 			}
 			if (type.TypeInitializer != null)
 			{
-				type.TypeInitializer.Invoke(null, null);
+				// Reflection runs a type initializer once only; a direct call runs it again.
+				DynamicMethod rerun = new DynamicMethod("Rerun", null, Type.EmptyTypes, type.Module, true);
+				ILGenerator il = rerun.GetILGenerator();
+				il.Emit(OpCodes.Call, type.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				rerun.Invoke(null, null);
 			}
 		}
 	}

@@ -674,8 +674,8 @@ namespace IxlaVel.Gaming.Engine
                         regType = "EMail";
                         isFreshLogin = true;
                         _PGS.SaveLoginInformation();
-                        isSignup = false;
                         EnterTheGame(data["Firstname"] + " " + data["Lastname"], data["EmailID"]);
+                        isSignup = false;
                     }
                     else if (flag == 201)
                     {
