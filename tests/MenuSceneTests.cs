@@ -128,7 +128,6 @@ public class MenuSceneTests : GameTest
 	{
 		Start("CharacterSelection");
 		Do("wait 1.1", "tap Rahul");
-		Console.Error.WriteLine("DBG" + Output);
 		Assert.Equal(Color.green, EngineHost.FindAny("Rahul").renderer.material.color);
 		Assert.Equal("Rahul", PlayerPrefs.GetString("Player", ""));
 		Assert.Contains("[analytics] LeaderWise Play Count Leader=Rahul", Output);

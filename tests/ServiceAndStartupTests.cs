@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 using IxlaVel.Gaming.Engine;
@@ -87,7 +88,7 @@ public class ServiceAndStartupTests : GameTest
 		const string mail = "client34@example.com";
 		IDictionary<string, string> reply = null;
 
-		int c0 = Service.IsUserExists(mail); string dbg = ""; try { var h = new System.Net.Http.HttpClientHandler { Proxy = new WebProxy(Environment.GetEnvironmentVariable("HTTP_PROXY")), UseProxy = true }; dbg = new System.Net.Http.HttpClient(h).GetStringAsync("http://api.gameservice.example/api.php?Action=check_user").Result; } catch (Exception e) { dbg = e.ToString(); } Assert.True(c0 == 204, c0 + Environment.GetEnvironmentVariable("HTTP_PROXY") + dbg);
+		Assert.Equal(204, Service.IsUserExists(mail));
 		Assert.Equal(101, Service.CreateProfile("Ann", "Lee", mail, "secret1", "EMail"));
 		Assert.Equal(207, Service.IsUserExists(mail));
 		Assert.Equal(201, Service.LoginUser(mail, "secret2", ref reply));
@@ -201,8 +202,8 @@ public class ServiceAndStartupTests : GameTest
 		closed.Start();
 		int port = ((IPEndPoint)closed.LocalEndpoint).Port;
 		closed.Stop();
-		string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
-		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + port);
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
 		try
 		{
 			IDictionary<string, string> reply = null;
@@ -224,7 +225,7 @@ public class ServiceAndStartupTests : GameTest
 		}
 		finally
 		{
-			Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
+			HttpClient.DefaultProxy = proxy;
 		}
 	}
 }
