@@ -47,10 +47,6 @@ namespace UnityEngine
 
 		static string Args(object[] args)
 		{
-			if (args == null)
-			{
-				return "null";
-			}
 			return string.Join(", ", args.Select(a => a == null ? "null" : a is string ? "\"" + a + "\"" : a.ToString()));
 		}
 	}

@@ -22,12 +22,9 @@ public class FuseAPI
 	public static void RegisterEvent(string name, Hashtable values)
 	{
 		List<string> pairs = new List<string>();
-		if (values != null)
+		foreach (DictionaryEntry e in values)
 		{
-			foreach (DictionaryEntry e in values)
-			{
-				pairs.Add(e.Key + "=" + e.Value);
-			}
+			pairs.Add(e.Key + "=" + e.Value);
 		}
 		pairs.Sort(StringComparer.Ordinal);
 		Console.WriteLine("[analytics] " + name + " " + string.Join(",", pairs));

@@ -16,11 +16,6 @@ namespace Prime31
 		}
 
 		public string message { get; private set; }
-
-		public override string ToString()
-		{
-			return message;
-		}
 	}
 
 	public enum HTTPVerb
@@ -30,15 +25,10 @@ namespace Prime31
 
 	public static class Utils
 	{
-		// Prints a dictionary as key=value pairs, anything else as its text, on one line.
+		// Prints the dictionary (the only thing callers pass) as key=value pairs on one line.
 		public static void logObject(object obj)
 		{
-			IDictionary dict = obj as IDictionary;
-			if (dict == null)
-			{
-				Console.WriteLine("[log] " + (obj == null ? "null" : obj.ToString()));
-				return;
-			}
+			IDictionary dict = (IDictionary)obj;
 			List<string> pairs = new List<string>();
 			foreach (DictionaryEntry e in dict)
 			{

@@ -50,16 +50,10 @@ public class EtceteraAndroidManager
 
 	public static event Action<string> alertButtonClickedEvent;
 
-	// Host side: the buttons of the alert on top, empty when no alert is open.
-	public static string[] OpenAlertButtons
-	{
-		get { return openAlerts.Count == 0 ? new string[0] : (string[])openAlerts[openAlerts.Count - 1].Clone(); }
-	}
-
 	// Host side: presses a button of the alert on top, which closes it and raises alertButtonClickedEvent.
 	public static void PressAlertButton(string label)
 	{
-		if (Array.IndexOf(OpenAlertButtons, label) < 0)
+		if (openAlerts.Count == 0 || Array.IndexOf(openAlerts[openAlerts.Count - 1], label) < 0)
 		{
 			Console.WriteLine("[alert] no open alert has the button " + label);
 			return;

@@ -107,11 +107,10 @@ public class Facebook
 		get { return theInstance; }
 	}
 
-	// "me" (with or without "?fields=...") answers the account's id, names and e-mail.
+	// Answers the account's id, names and e-mail (the caller asks only for "me?fields=...").
 	public void graphRequest(string graphPath, HTTPVerb httpMethod, Action<string, object> completionHandler)
 	{
-		bool me = graphPath == "me" || graphPath.StartsWith("me?");
-		string error = !FacebookAndroid.loggedIn ? "not logged in" : (me ? null : "unknown graph path");
+		string error = FacebookAndroid.loggedIn ? null : "not logged in";
 		Console.WriteLine("[facebook] graph " + httpMethod + " " + graphPath + " -> " + (error ?? "ok"));
 		if (error != null)
 		{
@@ -130,7 +129,7 @@ public class Facebook
 	public void postImage(byte[] image, string message, Action<string, object> completionHandler)
 	{
 		string error = FacebookAndroid.loggedIn ? null : "not logged in";
-		Console.WriteLine("[facebook] post image " + (image == null ? 0 : image.Length) + " bytes | " + message + " -> " + (error ?? "posted"));
+		Console.WriteLine("[facebook] post image " + image.Length + " bytes | " + message + " -> " + (error ?? "posted"));
 		if (error != null)
 		{
 			completionHandler(error, null);

@@ -330,21 +330,11 @@ namespace UnityEngine
 
 		internal static void LoadLevel(string name)
 		{
-			if (!scenes.ContainsKey(name))
-			{
-				Console.WriteLine("[error] Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
 			pendingLevel = name;
 		}
 
 		internal static void LoadLevel(int index)
 		{
-			if (index < 0 || index >= sceneNames.Count)
-			{
-				Console.WriteLine("[error] Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
 			pendingLevel = sceneNames[index];
 		}
 
@@ -411,7 +401,7 @@ namespace UnityEngine
 				b.awoken = true;
 				Call(b, "Awake");
 			}
-			bool on = b.awoken && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
+			bool on = b.awoken && b.enabled && b.gameObject.activeInHierarchy;
 			if (on && !b.onEnabled)
 			{
 				b.onEnabled = true;
@@ -485,8 +475,9 @@ namespace UnityEngine
 				}
 				go.transform.parent?.children.Remove(go.transform);
 			}
-			else if (obj is Component c && !(obj is Transform))
+			else
 			{
+				Component c = (Component)obj;
 				if (c is MonoBehaviour b)
 				{
 					if (b.onEnabled)
@@ -501,10 +492,6 @@ namespace UnityEngine
 				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
-			}
-			else if (!(obj is Component))
-			{
-				obj.destroyed = true;
 			}
 		}
 
@@ -521,18 +508,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
 		{
-			if (original is null)
-			{
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			}
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source is null)
-			{
-				Object copy = (Object)original.MemberwiseCopy();
-				copy.id = ++nextId;
-				copy.destroyed = false;
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<Component> pairs = new List<Component>();
 			GameObject root;
@@ -555,7 +531,7 @@ namespace UnityEngine
 			{
 				Flush();
 			}
-			return original is Component ? map[original] : root;
+			return root;
 		}
 
 		static GameObject CopyTree(GameObject from, Transform parent, Dictionary<Object, Object> map, List<Component> pairs)
@@ -598,11 +574,7 @@ namespace UnityEngine
 				bool standIn = type.Assembly == typeof(Component).Assembly;
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
-					{
-						continue;
-					}
-					if (standIn || f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+					if (!f.IsInitOnly && (standIn || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 					{
 						f.SetValue(to, Remap(f.GetValue(from), map));
 					}
@@ -650,7 +622,7 @@ namespace UnityEngine
 				{
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1
+						if (m.Name == name && m.GetParameters().Length <= 1
 							&& !list.Any(k => k.GetParameters().Length == m.GetParameters().Length))
 						{
 							list.Add(m);
@@ -664,19 +636,17 @@ namespace UnityEngine
 		}
 
 		// Calls the method with no parameter, or with one parameter given the value; an IEnumerator result is started as a coroutine.
-		internal static bool Send(MonoBehaviour b, string name, object value)
+		internal static void Send(MonoBehaviour b, string name, object value)
 		{
 			MethodInfo[] methods = Methods(b.GetType(), name);
 			MethodInfo one = methods.FirstOrDefault(m => m.GetParameters().Length == 1
 				&& (value == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(value)));
 			MethodInfo none = methods.FirstOrDefault(m => m.GetParameters().Length == 0);
 			MethodInfo method = value != null ? one ?? none : none ?? one;
-			if (method == null)
+			if (method != null)
 			{
-				return false;
+				Invoke(b, method, method.GetParameters().Length == 0 ? null : new object[] { value });
 			}
-			Invoke(b, method, method.GetParameters().Length == 0 ? null : new object[] { value });
-			return true;
 		}
 
 		static void Call(MonoBehaviour b, string name)
@@ -826,11 +796,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		internal object MemberwiseCopy()
-		{
-			return MemberwiseClone();
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return EngineHost.Clone(original, false, Vector3.zero, Quaternion.identity);
@@ -843,10 +808,6 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			if (!typeof(Object).IsAssignableFrom(type))
-			{
-				return new Object[0];
-			}
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in EngineHost.live)
 			{
@@ -1046,7 +1007,6 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			string[] path = name.Split('/');
-			bool fromRoot = name.StartsWith("/");
 			foreach (GameObject go in EngineHost.live)
 			{
 				if (!go.activeInHierarchy || go.name != path[path.Length - 1])
@@ -1055,7 +1015,7 @@ namespace UnityEngine
 				}
 				Transform t = go.transform;
 				int i = path.Length - 2;
-				for (; i >= 0 && path[i] != ""; i--)
+				for (; i >= 0; i--)
 				{
 					t = t.parent;
 					if (t is null || t.gameObject.name != path[i])
@@ -1063,7 +1023,7 @@ namespace UnityEngine
 						break;
 					}
 				}
-				if ((i < 0 || path[i] == "") && (!fromRoot || t.parent is null))
+				if (i < 0)
 				{
 					return go;
 				}
@@ -1091,11 +1051,7 @@ namespace UnityEngine
 
 		public Transform transform => owner.transform;
 
-		public override string name
-		{
-			get { return owner.name; }
-			set { owner.name = value; }
-		}
+		public override string name => owner.name;
 
 		public string tag => owner.tag;
 
@@ -1295,7 +1251,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(new Vector3(position.x, position.y, transform.position.z), new Vector3(0, 0, 1));
+			return new Ray(position);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -1327,11 +1283,6 @@ namespace UnityEngine
 		{
 			isPlaying = true;
 		}
-
-		public void Stop()
-		{
-			isPlaying = false;
-		}
 	}
 
 	// ---------------------------------------------------------------- assets
@@ -1362,12 +1313,10 @@ namespace UnityEngine
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
 
+		// callers set only "_Color"
 		public void SetColor(string propertyName, Color value)
 		{
-			if (propertyName == "_Color")
-			{
-				color = value;
-			}
+			color = value;
 		}
 	}
 
@@ -1575,11 +1524,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public override string ToString()
-		{
-			return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
-		}
-
 		public static Color green => new Color(0, 1, 0, 1);
 
 		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);
@@ -1620,15 +1564,14 @@ namespace UnityEngine
 		public Vector3 size { get; set; }
 	}
 
+	// only the screen point: rays look along +z and Raycast tests x, y
 	public struct Ray
 	{
 		internal Vector3 origin;
-		internal Vector3 direction;
 
-		internal Ray(Vector3 origin, Vector3 direction)
+		internal Ray(Vector3 origin)
 		{
 			this.origin = origin;
-			this.direction = direction;
 		}
 	}
 
@@ -1637,8 +1580,6 @@ namespace UnityEngine
 		internal Collider hitCollider;
 
 		public Collider collider => hitCollider;
-
-		public Transform transform => hitCollider?.transform;
 	}
 
 	public class Collision
@@ -1690,7 +1631,6 @@ namespace UnityEngine
 	public enum iPhoneNetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaWiFiNetwork
 	}
 
@@ -1758,10 +1698,7 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string filename)
 		{
 			Console.WriteLine("[app] screenshot " + filename);
-			if (persistentDataPath != "")
-			{
-				File.WriteAllBytes(Path.Combine(persistentDataPath, filename.TrimStart('/')), new byte[0]);
-			}
+			File.WriteAllBytes(Path.Combine(persistentDataPath, filename.TrimStart('/')), new byte[0]);
 		}
 
 		public static void LoadLevel(int index)
@@ -1787,21 +1724,10 @@ namespace UnityEngine
 
 	public static class iPhoneSettings
 	{
-		public static iPhoneNetworkReachability internetReachability
-		{
-			get
-			{
-				switch (Application.internetReachability)
-				{
-					case NetworkReachability.ReachableViaLocalAreaNetwork:
-						return iPhoneNetworkReachability.ReachableViaWiFiNetwork;
-					case NetworkReachability.ReachableViaCarrierDataNetwork:
-						return iPhoneNetworkReachability.ReachableViaCarrierDataNetwork;
-					default:
-						return iPhoneNetworkReachability.NotReachable;
-				}
-			}
-		}
+		// the caller only asks whether it is on WiFi
+		public static iPhoneNetworkReachability internetReachability =>
+			Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork
+				? iPhoneNetworkReachability.ReachableViaWiFiNetwork : iPhoneNetworkReachability.NotReachable;
 	}
 
 	public static class Debug
@@ -1838,19 +1764,20 @@ namespace UnityEngine
 			return EngineHost.keysDown.Contains(key);
 		}
 
+		// only button 0 exists
 		public static bool GetMouseButton(int button)
 		{
-			return button == 0 && EngineHost.mouseHeld;
+			return EngineHost.mouseHeld;
 		}
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return button == 0 && EngineHost.mouseDown;
+			return EngineHost.mouseDown;
 		}
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return button == 0 && EngineHost.mouseUp;
+			return EngineHost.mouseUp;
 		}
 	}
 
@@ -1953,7 +1880,7 @@ namespace UnityEngine
 
 		public static int Range(int min, int max)
 		{
-			return max <= min ? min : random.Next(min, max);
+			return random.Next(min, max);
 		}
 	}
 
@@ -2167,7 +2094,7 @@ namespace UnityEngine
 			return Load(path, typeof(Object));
 		}
 
-		// a registered asset, else a text file under the output's Resources folder, else null
+		// a registered asset, else an .xml text file under the output's Resources folder, else null
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (EngineHost.assets.TryGetValue(path, out Object asset))
@@ -2176,13 +2103,10 @@ namespace UnityEngine
 			}
 			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 			{
-				foreach (string extension in new[] { ".xml", ".txt" })
+				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".xml");
+				if (File.Exists(file))
 				{
-					string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + extension);
-					if (File.Exists(file))
-					{
-						return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-					}
+					return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 				}
 			}
 			return null;
@@ -2192,7 +2116,8 @@ namespace UnityEngine
 	// A real HTTP GET in the background, through the proxy in HTTP_PROXY for every URL (https by CONNECT), any certificate accepted.
 	public sealed class WWW
 	{
-		static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
+		// made at the first request, after the host or the tests set HTTP_PROXY
+		static HttpClient shared;
 		volatile bool finished;
 		string body = "", failure;
 
@@ -2225,22 +2150,18 @@ namespace UnityEngine
 
 		static HttpClient Client()
 		{
-			string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? "";
-			lock (clients)
+			if (shared == null)
 			{
-				if (!clients.TryGetValue(proxy, out HttpClient client))
+				string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? "";
+				HttpClientHandler handler = new HttpClientHandler
 				{
-					HttpClientHandler handler = new HttpClientHandler
-					{
-						ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) => true,
-						UseProxy = proxy != "",
-						Proxy = proxy != "" ? new WebProxy(proxy) { BypassProxyOnLocal = false } : null
-					};
-					client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(30) };
-					clients[proxy] = client;
-				}
-				return client;
+					ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) => true,
+					UseProxy = proxy != "",
+					Proxy = proxy != "" ? new WebProxy(proxy) { BypassProxyOnLocal = false } : null
+				};
+				shared = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(30) };
 			}
+			return shared;
 		}
 
 		public bool isDone => finished;

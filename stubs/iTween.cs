@@ -1,6 +1,6 @@
 /*
  * Stand-in for a third-party tweening library: MoveTo moves an object in a straight line to the given "x"/"y"
- * (an axis not given stays) over "time" seconds (default 1) of scaled time; Hash builds its argument table.
+ * (an axis not given stays) over "time" seconds of scaled time; Hash builds its argument table.
  */
 using System.Collections;
 using UnityEngine;
@@ -14,7 +14,7 @@ public class iTween
 		move.from = from;
 		move.to = new Vector3(args.ContainsKey("x") ? System.Convert.ToSingle(args["x"]) : from.x,
 			args.ContainsKey("y") ? System.Convert.ToSingle(args["y"]) : from.y, from.z);
-		move.duration = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
+		move.duration = System.Convert.ToSingle(args["time"]);
 	}
 
 	public static Hashtable Hash(params object[] args)
@@ -37,7 +37,7 @@ internal sealed class iTweenMove : MonoBehaviour
 	void Update()
 	{
 		elapsed += Time.deltaTime;
-		float t = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
+		float t = Mathf.Clamp01(elapsed / duration);
 		transform.position = Vector3.Lerp(from, to, t);
 		if (t >= 1f)
 		{

@@ -82,7 +82,7 @@ namespace GameService
 					action = Get(query, "method");
 				}
 				string detail = Act(action, query, url.Host, clientIp, reply);
-				Console.WriteLine("[service] " + (action.Length == 0 ? "(no action)" : action) + (detail.Length == 0 ? "" : " " + detail)
+				Console.WriteLine("[service] " + action + (detail.Length == 0 ? "" : " " + detail)
 					+ " -> " + reply["code"]);
 				return JsonSerializer.Serialize(reply);
 			}
