@@ -10,7 +10,7 @@ namespace IxlaVel.Gaming.Engine
 		/// <summary>
 		/// Off every screen, so no rectangle contains it.
 		/// </summary>
-		static readonly Vector2 noTouch = new Vector2(float.NegativeInfinity, float.NegativeInfinity);
+		protected static readonly Vector2 noTouch = new Vector2(float.NegativeInfinity, float.NegativeInfinity);
 
 		/// <summary>
 		/// The press position while the button is held, else a point no rectangle contains.

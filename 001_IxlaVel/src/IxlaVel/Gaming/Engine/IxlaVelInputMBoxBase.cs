@@ -5,13 +5,8 @@ using UnityEngine;
 
 namespace IxlaVel.Gaming.Engine
 {
-	public abstract class IxlaVelInputMBoxBase : MonoBehaviour
+	public abstract class IxlaVelInputMBoxBase : IxlaVelInputBase
 	{
-		/// <summary>
-		/// Off every screen, so no rectangle contains it.
-		/// </summary>
-		static readonly Vector2 noTouch = new Vector2(float.NegativeInfinity, float.NegativeInfinity);
-
 		/// <summary>
 		/// The release position, only in the frame of the release; else a point no rectangle
 		/// contains.
