@@ -151,15 +151,16 @@ public class EngineLibraryTests : GameTest
 		{
 			new ConfigMission { Sequence = 1, ID = "master", TargetValue = 10 },
 			new ConfigMission { Sequence = 2, ID = "sub", TargetValue = 3, IsLocked = true, MasterMission = "master" },
+			new ConfigMission { Sequence = 3, ID = "extra", TargetValue = 3, IsLocked = true },
 		});
-		Mission master = missions.Get("master"), sub = missions.Get("sub");
+		Mission master = missions.Get("master"), sub = missions.Get("sub"), extra = missions.Get("extra");
 
 		missions.Report("sub", 3);
 		missions.Report("master", -4);
 		missions.Report("master", 6);
 		Assert.Equal(0f, sub.Progress);
 		Assert.Equal(6f, master.Progress);
-		Assert.True(sub.IsLocked);
+		Assert.True(sub.IsLocked && extra.IsLocked);
 
 		missions.Report("master", 4);
 		Assert.False(sub.IsLocked);

@@ -121,8 +121,9 @@ public class GamePlayTests : GameTest
 	[Fact]
 	public void Job18_MusicToggle()
 	{
-		Play();
-		Do("tap MusicButton1");
+		// From the plane select, whose music GamePlay's own replaces.
+		Start("Menu");
+		Do("tap Plane1", "wait 1", "tap MusicButton1");
 		Assert.Equal(0, PlayerPrefs.GetInt("playsound", 1));
 		Assert.False(Get("MusicButton1").GetComponent<BoxCollider>().enabled);
 		Assert.True(Get("MusicButton2").GetComponent<BoxCollider>().enabled);

@@ -83,14 +83,21 @@ public class MenuSceneTests : GameTest
 	public void Job10_ChangePassword()
 	{
 		string email = LogIn();
-		Do("tap ProfileButton", "tap 04_EditProfile",
-			"tap BGOPassword", "type " + Password, "done",
-			"tap BGNPassword", "type newpass1", "done",
-			"tap BGRTNPassword", "type newpass1", "done",
+		void Change(string old, string next) => Do("tap 04_EditProfile",
+			"tap BGOPassword", "type " + old, "done",
+			"tap BGNPassword", "type " + next, "done",
+			"tap BGRTNPassword", "type " + next, "done",
 			"tap 10_Confirm");
+		Do("tap ProfileButton");
+		Change(Password, "newpass1");
 		Assert.Equal(ProfileAlert("103"), LastAlert);
 		IDictionary<string, string> data = null;
 		Assert.Equal(100, _WebServiceManager.LoginUser(email, "newpass1", ref data));
+
+		// Offline: the connection text alone, not the last change's text again.
+		Do("offline");
+		Change("newpass1", "newpass2");
+		Assert.Equal("[alert] Profile | Internet Connection Not Available | OK!", LastAlert);
 	}
 
 	[Fact]
@@ -106,11 +113,13 @@ public class MenuSceneTests : GameTest
 		Assert.Equal("Profile", Scene);
 		Assert.Equal("logout", _PGS.CurrentProfile.Status);
 		Assert.True(Active("Login") && !Active("SignUp"));
+		Assert.Equal("Base", GameEngine.CurrentLayer);
 
 		Start("Menu");
 		Do("tap ProfileButton", "tap 06_Sign Up");
 		Assert.Equal("Profile", Scene);
 		Assert.True(Active("SignUp") && !Active("Login"));
+		Assert.Equal("Base", GameEngine.CurrentLayer);
 	}
 
 	[Fact]

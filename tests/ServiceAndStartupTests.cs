@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -121,6 +122,9 @@ public class ServiceAndStartupTests : GameTest
 		Start();
 		MonoBehaviour runner = EngineHost.FindAny("PGS").GetComponent<PGS>();
 
+		// A device set to a decimal-comma language still sends "28.6,77.2".
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		EngineHost.SetLocation(28.6f, 77.2f);
 		runner.StartCoroutine(RegionData.GetCountry());
 		for (int i = 0; i < 500 && RegionData.CountryData.CountryCode == string.Empty; i++)
@@ -128,6 +132,7 @@ public class ServiceAndStartupTests : GameTest
 			EngineHost.Tick();
 			Thread.Sleep(10);
 		}
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal("IN", RegionData.CountryData.CountryCode);
 		Assert.Equal("India", RegionData.CountryData.CountryName);
 

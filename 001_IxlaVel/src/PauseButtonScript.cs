@@ -70,8 +70,10 @@ public class PauseButtonScript : MonoBehaviour
 	
 	void Update()
 	{
-		// Looked up every frame because the music buttons can appear or vanish with menus; a
-		// missing one is skipped.
+		// Looked up every frame because the music buttons can appear or vanish with menus (a
+		// missing one is skipped), and the music carried over from the last scene is destroyed
+		// after Start.
+		audioInBG = GameObject.Find("AudioInBG").GetComponent<AudioSource>();
 		go_MusicOn = GameObject.Find("MusicButton1");
 		go_MusicOff = GameObject.Find("MusicButton2");
 		

@@ -502,7 +502,7 @@ public class ProfileMainMenu : MonoBehaviour
 								}
 								else
 								{
-									EtceteraAndroid.showAlert(_PGS.MLProfileMessageBoxTitle, "Internet Connection Not Available", "OK!");
+									message = "Internet Connection Not Available";
 									isMessageValid = false;
 								}
 							}
@@ -564,6 +564,7 @@ public class ProfileMainMenu : MonoBehaviour
 						_PGS.IsProfileChangeCall = true;
 						_PGS.CurrentProfile.IsPhotoDownloaded = false;
 						_PGS.SaveLoginInformation();
+						GameEngine.CurrentLayer = lastLayer;
 						Application.LoadLevel(_PGS.SceneName);
 						break;
 					case "04_Back":
@@ -579,6 +580,7 @@ public class ProfileMainMenu : MonoBehaviour
 						_PGS.IsProfileChangeCall = true;
 						_PGS.CurrentProfile.IsPhotoDownloaded = false;
 						_PGS.SaveLoginInformation();
+						GameEngine.CurrentLayer = lastLayer;
 						Application.LoadLevel(_PGS.SceneName);
 						break;
 					case "06_Sign Up":
@@ -589,6 +591,7 @@ public class ProfileMainMenu : MonoBehaviour
 						_PGS.IsProfileChangeCall = true;
 						_PGS.CurrentProfile.IsPhotoDownloaded = false;
 						_PGS.SaveLoginInformation();
+						GameEngine.CurrentLayer = lastLayer;
 						Application.LoadLevel(_PGS.SceneName);
 						break;
 					case "08_CloseButton":

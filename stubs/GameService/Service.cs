@@ -238,10 +238,6 @@ namespace GameService
 		static string Geocode(string latlng)
 		{
 			string[] p = latlng.Split(',');
-			if (p.Length == 4)
-			{
-				p = new[] { p[0] + "." + p[1], p[2] + "." + p[3] };
-			}
 			double lat, lon;
 			string status = "INVALID_REQUEST";
 			Box found = null;

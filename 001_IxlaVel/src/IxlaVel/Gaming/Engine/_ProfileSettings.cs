@@ -747,6 +747,7 @@ namespace IxlaVel.Gaming.Engine
                                 _PGS.CurrentProfile.Status = "logout";
                                 SignUpParent.SetActive(false);
                                 LoginParent.SetActive(true);
+                                ScreenLayout.transform.localScale = new Vector3(1, 1, 1);
                                 if (!IsCloseButton && CloseLogin)
                                 {
                                     CloseLogin.SetActive(false);
@@ -760,6 +761,7 @@ namespace IxlaVel.Gaming.Engine
                             _PGS.CurrentProfile.Status = "logout";
                             SignUpParent.SetActive(false);
                             LoginParent.SetActive(true);
+                            ScreenLayout.transform.localScale = new Vector3(1, 1, 1);
                             if (!IsCloseButton && CloseLogin)
                             {
                                 CloseLogin.SetActive(false);

@@ -128,7 +128,6 @@ public class Missions
 		
 		MissionReturn data = myMission.Achived(newprogress);
 		
-		// Runs even when Achived refused; the empty return has a null ID.
 		UnlockSubMission(data);		
 	}
 	
@@ -142,7 +141,7 @@ public class Missions
 		List<UnloackMission> unlockMission = new List<UnloackMission>();
 		
 		foreach(Mission myMission in MyMission) {
-			if(myMission.MasterMission == arData.ID) {
+			if(arData.ID != null && myMission.MasterMission == arData.ID) {
 
 				myMission.IsLocked = false;
 				unlockMission.Add(new UnloackMission(myMission.ID, myMission.Name));

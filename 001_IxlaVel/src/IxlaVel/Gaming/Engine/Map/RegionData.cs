@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using IxlaVel.Gaming.Plugins;
 
 namespace IxlaVel.Gaming.Engine.Map
@@ -39,9 +40,7 @@ namespace IxlaVel.Gaming.Engine.Map
 			Input.location.Stop();
 		
 		
-		    // Coordinates go through float ToString, which follows the current culture's decimal
-		    // separator.
-		    WWW www	= new WWW("https://maps.googleapis.com/maps/api/geocode/xml?latlng="+latitude+","+longitude+"&sensor=true");
+		    WWW www	= new WWW("https://maps.googleapis.com/maps/api/geocode/xml?latlng="+latitude.ToString(CultureInfo.InvariantCulture)+","+longitude.ToString(CultureInfo.InvariantCulture)+"&sensor=true");
 		    yield return www;
 		
 		    if (www.error != null) {
