@@ -1,7 +1,8 @@
 /*
  * The commands a person gives the device, one a line (DESIGN.md "The host"): taps and holds on the screen, the Back key,
- * the on-screen keyboard, alert and OnGUI buttons, time, network, location and the sign-in account, plus a look at
- * the screen's texts and the saved PlayerPrefs. Each command that acts ends with a few frames, so its effects show.
+ * the on-screen keyboard, alert and OnGUI buttons, time, network, backgrounding, location and the sign-in account,
+ * plus a look at the screen's texts, an object's position and the saved PlayerPrefs. Each command that acts ends with
+ * a few frames, so its effects show.
  */
 using System;
 using System.Globalization;
@@ -95,6 +96,11 @@ public static class Commands
 			case "offline":
 				EngineHost.SetReachability(NetworkReachability.NotReachable);
 				break;
+			case "background":
+				// No frame runs while the app is in the background.
+				EngineHost.SetApplicationPause(true);
+				EngineHost.SetApplicationPause(false);
+				break;
 			case "location":
 				string[] fix = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				float lat, lon;
@@ -116,6 +122,16 @@ public static class Commands
 				break;
 			case "show":
 				Show();
+				return;
+			case "where":
+				GameObject go = Find(rest, false);
+				if (go == null)
+				{
+					Console.WriteLine("[host] no active object " + rest);
+					return;
+				}
+				Vector3 p = go.transform.position;
+				Console.WriteLine(FormattableString.Invariant($"[where] {go.name} {p.x},{p.y},{p.z}"));
 				return;
 			case "prefs":
 				string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.xml");

@@ -12,7 +12,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		// Data folder: --data DIR, else GAME_DATA, else beside the program.
+		// Data folder: --data DIR, else GAME_DATA, else beside the program. --offline: no network from the start.
 		string data = Environment.GetEnvironmentVariable("GAME_DATA");
 		List<string> files = new List<string>();
 		for (int i = 0; i < args.Length; i++)
@@ -20,6 +20,10 @@ public static class Program
 			if (args[i] == "--data" && i + 1 < args.Length)
 			{
 				data = args[++i];
+			}
+			else if (args[i] == "--offline")
+			{
+				EngineHost.SetReachability(NetworkReachability.NotReachable);
 			}
 			else
 			{

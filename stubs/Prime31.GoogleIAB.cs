@@ -1,9 +1,11 @@
 /*
  * Stand-in for a third-party Android plugin's in-app billing. It takes no payments: the inventory query succeeds
- * with no purchases, and every purchase or consume fails. Each call prints a "[billing]" line and its event fires at once.
+ * with no purchases, and every purchase or consume fails. Each call prints a "[billing]" line; its event fires on the
+ * next frame, as the store answers later.
  */
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class GoogleIAB
 {
@@ -15,19 +17,19 @@ public static class GoogleIAB
 	public static void queryInventory(string[] skus)
 	{
 		Console.WriteLine("[billing] query inventory " + string.Join(", ", skus) + " -> no purchases");
-		GoogleIABManager.QueryInventorySucceeded();
+		EngineHost.Answer(GoogleIABManager.QueryInventorySucceeded);
 	}
 
 	public static void purchaseProduct(string sku)
 	{
 		Console.WriteLine("[billing] purchase " + sku + " -> unpaid");
-		GoogleIABManager.PurchaseFailed("unpaid: the billing stand-in takes no payments");
+		EngineHost.Answer(() => GoogleIABManager.PurchaseFailed("unpaid: the billing stand-in takes no payments"));
 	}
 
 	public static void consumeProduct(string sku)
 	{
 		Console.WriteLine("[billing] consume " + sku + " -> not owned");
-		GoogleIABManager.ConsumePurchaseFailed("not owned: " + sku);
+		EngineHost.Answer(() => GoogleIABManager.ConsumePurchaseFailed("not owned: " + sku));
 	}
 }
 

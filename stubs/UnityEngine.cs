@@ -2,7 +2,8 @@
  * A plain stand-in for the Unity engine (no rendering), written for this project so the game's scripts build and run
  * on .NET. It has the engine members the scripts use: GameObjects with a Transform hierarchy, components and script
  * lifecycle, coroutines, input, box physics, PlayerPrefs in a file, Resources, WWW, and a small host-facing part
- * (EngineHost) that registers scenes and prefabs, feeds input and runs frames.
+ * (EngineHost) that registers scenes and prefabs, feeds input, runs frames and sets the network (while offline the
+ * game's HTTP requests fail).
  */
 using System;
 using System.Collections;
@@ -35,6 +36,7 @@ namespace UnityEngine
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<Timer> invokes = new List<Timer>();
 		static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
+		static readonly List<Action> answers = new List<Action>();
 		internal static HashSet<long> overlaps = new HashSet<long>();
 		static string pendingLevel;
 		internal static int frame, nextId;
@@ -50,6 +52,7 @@ namespace UnityEngine
 		internal static string guiLabel;
 		internal static bool inGui;
 		internal static NetworkReachability reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		static IWebProxy networkProxy;
 		internal static bool locationStarted, locationSet, locationFailed;
 		internal static LocationInfo location;
 		internal static TouchScreenKeyboard keyboard;
@@ -127,6 +130,13 @@ namespace UnityEngine
 			frame++;
 			time += FrameTime * timeScale;
 			realtime += FrameTime;
+			// The SDK stand-ins' answers to calls of the last frame
+			Action[] due = answers.ToArray();
+			answers.Clear();
+			foreach (Action answer in due)
+			{
+				answer();
+			}
 
 			// Start, until the behaviours that Start made have started too
 			while (true)
@@ -230,6 +240,7 @@ namespace UnityEngine
 			routines.Clear();
 			invokes.Clear();
 			destroys.Clear();
+			answers.Clear();
 			overlaps.Clear();
 			pendingLevel = null;
 			frame = 0;
@@ -240,7 +251,7 @@ namespace UnityEngine
 			keysSet.Clear();
 			keysDown.Clear();
 			guiSet = guiLabel = null;
-			reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
 			keyboard = null;
 			locationStarted = locationSet = locationFailed = false;
 			location = new LocationInfo();
@@ -280,6 +291,16 @@ namespace UnityEngine
 
 		public static void SetReachability(NetworkReachability r)
 		{
+			// With no network the game's own requests (HttpClient, WebClient) fail: their proxy's host does not exist.
+			if (r == NetworkReachability.NotReachable && reachability != NetworkReachability.NotReachable)
+			{
+				networkProxy = HttpClient.DefaultProxy;
+				WebRequest.DefaultWebProxy = HttpClient.DefaultProxy = new WebProxy("http://offline.invalid");
+			}
+			else if (r != NetworkReachability.NotReachable && reachability == NetworkReachability.NotReachable)
+			{
+				WebRequest.DefaultWebProxy = HttpClient.DefaultProxy = networkProxy;
+			}
 			reachability = r;
 		}
 
@@ -336,6 +357,12 @@ namespace UnityEngine
 		internal static void LoadLevel(int index)
 		{
 			pendingLevel = sceneNames[index];
+		}
+
+		// A stand-in's answer, delivered at the start of the next frame as a device's SDK answers.
+		internal static void Answer(Action answer)
+		{
+			answers.Add(answer);
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()
@@ -1260,6 +1287,7 @@ namespace UnityEngine
 		}
 	}
 
+	// Plays nothing: a sound started on an enabled, unmuted source prints "[audio] OBJECT plays CLIP".
 	public sealed class AudioSource : Behaviour
 	{
 		AudioClip clipField;
@@ -1282,6 +1310,10 @@ namespace UnityEngine
 		public void Play()
 		{
 			isPlaying = true;
+			if (enabled && !mute && clip != null)
+			{
+				Console.WriteLine("[audio] " + gameObject.name + " plays " + clip.name);
+			}
 		}
 	}
 
@@ -2113,7 +2145,8 @@ namespace UnityEngine
 		}
 	}
 
-	// A real HTTP GET in the background, through the proxy in HTTP_PROXY for every URL (https by CONNECT), any certificate accepted.
+	// A real HTTP GET in the background, through the proxy in HTTP_PROXY for every URL (https by CONNECT), any certificate
+	// accepted; while the device is offline it fails at once.
 	public sealed class WWW
 	{
 		// made at the first request, after the host or the tests set HTTP_PROXY
@@ -2123,6 +2156,12 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
+			if (EngineHost.reachability == NetworkReachability.NotReachable)
+			{
+				failure = "no network";
+				finished = true;
+				return;
+			}
 			HttpClient client = Client();
 			Task.Run(async () =>
 			{

@@ -1,6 +1,6 @@
 /*
  * Stand-in for a third-party 2D sprite toolkit: a sprite animation player, a bordered sprite whose width scripts
- * change, and a bitmap font asset. Nothing is drawn.
+ * change, and a bitmap font asset. Nothing is drawn; Play prints the animation it starts.
  */
 using UnityEngine;
 
@@ -8,6 +8,7 @@ public class exSpriteAnimation : MonoBehaviour
 {
 	public void Play(string animationName)
 	{
+		System.Console.WriteLine("[anim] " + gameObject.name + " plays " + animationName);
 	}
 
 	public void Stop()

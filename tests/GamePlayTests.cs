@@ -112,9 +112,7 @@ public class GamePlayTests : GameTest
 		Assert.True(Get("Counter").activeSelf);
 		Do("wait 1.5", "tap");
 
-		EngineHost.SetApplicationPause(true);
-		Assert.Equal(0, Time.timeScale);
-		Do("tap exit");
+		Do("background", "tap exit");
 		Assert.Contains("[app] quit", Output);
 	}
 
@@ -191,7 +189,7 @@ public class GamePlayTests : GameTest
 		Assert.True(Get("First").activeSelf);
 
 		// Backgrounding the app does not pause a finished run.
-		EngineHost.SetApplicationPause(true);
+		Do("background");
 		Assert.Equal(1, Time.timeScale);
 		Do("key Escape", "wait 1");
 		Assert.Equal("Menu", Scene);
@@ -201,22 +199,11 @@ public class GamePlayTests : GameTest
 	public void Job21_Sound()
 	{
 		Play();
-		Assert.Equal("GamePlay", Sound("AudioInBG").clip.name);
-		Assert.True(Sound("AudioInBG").isPlaying && Sound("AudioInBG").loop);
-		Do("tap");
-		Assert.Equal("Flap", Sound("SoundController").clip.name);
-
-		Do("wait 2");
-		Assert.Equal("Crash", Sound("SoundController").clip.name);
-		Assert.Equal("GameOver", Sound("AudioInBG").clip.name);
-		Assert.True(Sound("AudioInBG").isPlaying);
-		Assert.False(Sound("AudioInBG").loop);
-
-		Do("wait 1", "tap RETRY", "wait 1");
+		Do("tap", "wait 3", "tap RETRY", "wait 1");
 		Assert.Equal("Menu", Scene);
 		Assert.Equal(1, Count<AudioInBG>());
-		Assert.Equal("GamePlay", Sound("AudioInBG").clip.name);
-		Assert.True(Sound("AudioInBG").isPlaying && Sound("AudioInBG").loop);
+		string[] played = { "AudioInBG plays GamePlay", "SoundController plays Flap", "SoundController plays Crash", "AudioInBG plays GameOver", "AudioInBG plays GamePlay" };
+		Assert.Equal(Array.ConvertAll(played, p => "[audio] " + p), Lines("[audio]"));
 	}
 
 	[Fact]
@@ -235,8 +222,8 @@ public class GamePlayTests : GameTest
 		Assert.False(Get("PauseButton").activeSelf || Get("ScoreBG").activeSelf || Get("Coin").activeSelf);
 
 		Do("tap eyes");
-		Assert.Equal("Selena", Sound("SoundController").clip.name);
-		Assert.True(Sound("SoundController").isPlaying);
+		Assert.Contains("[anim] eyes plays eyesreturn", Output);
+		Assert.Contains("[audio] SoundController plays Selena", Output);
 	}
 
 	[Fact]

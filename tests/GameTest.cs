@@ -86,6 +86,9 @@ public abstract class GameTest : IDisposable
 
 	protected string Output => output.ToString();
 
+	/// <summary>The output's lines that start with the prefix, in order.</summary>
+	protected string[] Lines(string prefix) => Output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(prefix)).ToArray();
+
 	protected static string Scene => Application.loadedLevelName;
 
 	protected static string TextOf(string name) => EngineHost.FindAny(name).GetComponent<TextMesh>().text;

@@ -148,9 +148,12 @@ public class MenuSceneTests : GameTest
 	public void Job15_StorePurchaseIsUnpaidAndGrantsNothing()
 	{
 		Start("Menu");
-		Do("tap Buy2Planes");
+		Do("tap Buy2Planes", "tap Restore");
 		Assert.Contains("[billing] purchase buy2planes.redsputter -> unpaid", Output);
 		Assert.Equal(0, PlayerPrefs.GetInt("planepurchased"));
+		// The store answers on a later frame, so each progress dialog opens, then closes.
+		const string shown = "[alert] progress Please Wait... | Loading", hidden = "[alert] progress hidden";
+		Assert.Equal(new[] { shown, hidden, shown, hidden }, Lines("[alert] progress"));
 	}
 
 	[Fact]

@@ -48,14 +48,19 @@ public class ProfileSceneTests : GameTest
 		Do("tap 06_Log In");
 	}
 
-	/// <summary>A new start of the game: fresh engine and statics, the same data folder unless another is given.</summary>
-	void Restart(string dataPath = null)
+	/// <summary>A new start of the game: fresh engine and statics, the same data folder unless another is given, with no
+	/// network from the start when offline (the host's --offline).</summary>
+	void Restart(string dataPath = null, bool offline = false)
 	{
 		EngineHost.Reset();
 		ResetStatics();
 		if (dataPath != null)
 		{
 			EngineHost.SetPersistentDataPath(dataPath);
+		}
+		if (offline)
+		{
+			Do("offline");
 		}
 		Start();
 	}
@@ -148,8 +153,13 @@ public class ProfileSceneTests : GameTest
 		Start();
 		Do("facebook Cy Dee " + NewMail(), "tap 10_FacebookLogin");
 		Restart();
-
 		Assert.Equal("MainMenu", Scene);
+
+		// Started offline: enters all the same, with no request to the service.
+		int mark = Output.Length;
+		Restart(offline: true);
+		Assert.Equal("MainMenu", Scene);
+		Assert.DoesNotContain("[service]", Output.Substring(mark));
 	}
 
 	[Fact]
@@ -259,10 +269,7 @@ public class ProfileSceneTests : GameTest
 			{
 				Verify(mail);
 			}
-			EngineHost.Reset();
-			ResetStatics();
-			Do(branch == "offline" ? "offline" : "online");
-			Start();
+			Restart(offline: branch == "offline");
 
 			string[] checks = Regex.Matches(Output, @"\[service\] user_verification " + Regex.Escape(mail) + @" -> (\d+)").Select(m => m.Groups[1].Value).ToArray();
 			Assert.Equal(branch == "verified" ? "MainMenu" : "Profile", Scene);

@@ -159,8 +159,11 @@ public class ServiceAndStartupTests : GameTest
 	{
 		Start();
 		Start("Menu");
-		Do("gui Send FeedBack");
+		Do("offline", "gui Send FeedBack");
+		Assert.DoesNotContain("[service] user_support", Output);
+		Assert.Contains("[alert] Profile | The game service could not be reached. Please try again later. | OK!", Output);
 
+		Do("online", "gui Send FeedBack");
 		Assert.Contains("[service] user_support", Output);
 		Assert.Contains("[alert] Profile | Thank you! Your message has been sent to support. | OK!", Output);
 	}
