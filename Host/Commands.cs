@@ -156,7 +156,8 @@ public static class Commands
 			// Empty space: a corner no active collider covers.
 			foreach (Vector2 corner in new Vector2[] { new Vector2(-1000, -1000), new Vector2(1000, -1000), new Vector2(-1000, 1000), new Vector2(1000, 1000) })
 			{
-				if (ColliderAt(corner) == null)
+				RaycastHit hit;
+				if (!Physics.Raycast(Camera.main.ScreenPointToRay(corner), out hit))
 				{
 					point = corner;
 					return true;
@@ -171,9 +172,7 @@ public static class Commands
 			Console.WriteLine("[host] no active object " + text);
 			return false;
 		}
-		Collider collider = go.GetComponent<Collider>();
-		Vector3 centre = collider != null ? go.transform.position + collider.center : go.transform.position;
-		point = new Vector2(centre.x, centre.y);
+		point = new Vector2(go.transform.position.x, go.transform.position.y);
 		return true;
 	}
 
@@ -198,25 +197,6 @@ public static class Commands
 			}
 		}
 		return found;
-	}
-
-	/// <summary>The enabled collider of an active object whose box holds the point, or null.</summary>
-	static Collider ColliderAt(Vector2 point)
-	{
-		foreach (GameObject go in EngineHost.Objects)
-		{
-			Collider collider = go == null || !go.activeInHierarchy ? null : go.GetComponent<Collider>();
-			if (collider == null || !collider.enabled)
-			{
-				continue;
-			}
-			Vector3 centre = go.transform.position + collider.center;
-			if (Math.Abs(point.x - centre.x) <= collider.size.x / 2 && Math.Abs(point.y - centre.y) <= collider.size.y / 2)
-			{
-				return collider;
-			}
-		}
-		return null;
 	}
 
 	/// <summary>The loaded scene and every active TextMesh, "name: text".</summary>

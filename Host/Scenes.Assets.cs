@@ -32,11 +32,13 @@ public static partial class Scenes
 		// keeps its blank material.
 	}
 
-	/// <summary>A child carrying a MeshFilter whose mesh has bounds of that size.</summary>
-	static void ModelMesh(string name, GameObject parent, float width, float height)
+	/// <summary>A child carrying a MeshFilter whose mesh has bounds of that size; returns the child.</summary>
+	static GameObject ModelMesh(string name, GameObject parent, float width, float height)
 	{
 		Mesh mesh = new Mesh();
 		mesh.bounds = new Bounds(Vector3.zero, new Vector3(width, height, 0));
-		Obj(name, parent).AddComponent<MeshFilter>().mesh = mesh;
+		GameObject go = Obj(name, parent);
+		go.AddComponent<MeshFilter>().mesh = mesh;
+		return go;
 	}
 }

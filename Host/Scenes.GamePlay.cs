@@ -27,11 +27,7 @@ public static partial class Scenes
 		AudioSource effects = sound.AddComponent<AudioSource>();
 		SoundController soundController = sound.AddComponent<SoundController>();
 		soundController.asList = new AudioClip[] { new AudioClip("Flap"), new AudioClip("Crash"), new AudioClip("Selena"), new AudioClip("Mike") };
-		GameObject music = Obj("AudioInBG");
-		music.AddComponent<AudioSource>();
-		AudioInBG inBG = music.AddComponent<AudioInBG>();
-		inBG.GamePlay = new AudioClip("GamePlay");
-		inBG.GameOver = new AudioClip("GameOver");
+		BackgroundMusic();
 
 		Box(Obj("Ground", null, 0, -2.5f, 0, "Collider"), 20, 1);
 		Box(Obj("Ceiling", null, 0, 2.7f, 0, "Collider"), 20, 1);

@@ -18,11 +18,7 @@ public static partial class Scenes
 		share.dialogTitle = "Share with friends";
 		share.imagePath = "Screenshot.png";
 
-		GameObject music = Obj("AudioInBG");
-		music.AddComponent<AudioSource>();
-		AudioInBG inBG = music.AddComponent<AudioInBG>();
-		inBG.GamePlay = new AudioClip("GamePlay");
-		inBG.GameOver = new AudioClip("GameOver");
+		BackgroundMusic();
 		GameObject sound = Obj("ButtonSound");
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<CheckMusic>();
@@ -66,7 +62,7 @@ public static partial class Scenes
 		// The dial: MusicWheelRotation finds its children by path in Awake.
 		GameObject wheel = Obj("MusicWheel", null, 10, -10);
 		Obj("RingOffset", wheel).AddComponent<MeshRenderer>();
-		Box(Obj("SliderRing", wheel), 3, 3).AddComponent<TextZero>();
+		ModelMesh("SliderRing", wheel, 3, 3).AddComponent<TextZero>();
 		Text("Text", wheel, 0, -2);
 		MusicWheelRotation rotation = wheel.AddComponent<MusicWheelRotation>();
 		rotation.DisplayText = "Music";

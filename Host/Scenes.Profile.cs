@@ -1,5 +1,5 @@
 /*
- * Profile (build index 1, the first scene): the settings, web service, configuration, chores, analytics and sound
+ * Profile (build index 1, the first scene): the settings, web service, configuration, chores, analytics, ads and sound
  * objects, and the login and sign-up forms that ProfileSettings and CreateProfile drive through the profile camera.
  */
 using IxlaVel.Gaming.Engine;
@@ -21,6 +21,7 @@ public static partial class Scenes
 		service.ServiceKey = "game-key";
 		Obj("LoadXML").AddComponent<LoadXML>();
 		Obj("GS").AddComponent<GS>();
+		Obj("ShowAdsNew").AddComponent<ShowAdsNew>();
 		Obj("FuseBoxxInit").AddComponent<FuseBoxxInit>().FuseBoxKey = "ANALYTICS_KEY_PLACEHOLDER";
 		GameObject sound = Obj("SoundController");
 		sound.AddComponent<AudioSource>();

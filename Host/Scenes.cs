@@ -67,6 +67,16 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>The background music: AudioInBG with its source and its GamePlay and GameOver clips.</summary>
+	static void BackgroundMusic()
+	{
+		GameObject music = Obj("AudioInBG");
+		music.AddComponent<AudioSource>();
+		AudioInBG inBG = music.AddComponent<AudioInBG>();
+		inBG.GamePlay = new AudioClip("GamePlay");
+		inBG.GameOver = new AudioClip("GameOver");
+	}
+
 	/// <summary>The two cameras every scene has: MainCamera and GUICamera.</summary>
 	public static void Cameras()
 	{

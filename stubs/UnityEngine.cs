@@ -319,11 +319,6 @@ namespace UnityEngine
 
 		public static IList<GameObject> Objects => live.ToArray();
 
-		public static GameObject FindAny(string name)
-		{
-			return live.FirstOrDefault(go => go.name == name);
-		}
-
 		// ------------------------------------------------------------ engine internals
 
 		internal static bool AssetMode => assetDepth > 0;
@@ -1209,7 +1204,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
 		public bool isTrigger { get; set; }
 		public bool enabled { get; set; } = true;
@@ -1556,11 +1550,9 @@ namespace UnityEngine
 	{
 		public Bounds(Vector3 center, Vector3 size)
 		{
-			this.center = center;
 			this.size = size;
 		}
 
-		public Vector3 center { get; set; }
 		public Vector3 size { get; set; }
 	}
 
@@ -1694,11 +1686,9 @@ namespace UnityEngine
 
 		public static string persistentDataPath => EngineHost.persistentDataPath;
 
-		// Prints the request; an empty file stands for the picture, where the engine would write it.
 		public static void CaptureScreenshot(string filename)
 		{
 			Console.WriteLine("[app] screenshot " + filename);
-			File.WriteAllBytes(Path.Combine(persistentDataPath, filename.TrimStart('/')), new byte[0]);
 		}
 
 		public static void LoadLevel(int index)
@@ -1898,7 +1888,7 @@ namespace UnityEngine
 			float bestZ = float.PositiveInfinity;
 			foreach (Collider c in Colliders())
 			{
-				Vector3 p = c.transform.position + c.center;
+				Vector3 p = c.transform.position;
 				if (Math.Abs(ray.origin.x - p.x) <= c.size.x / 2 && Math.Abs(ray.origin.y - p.y) <= c.size.y / 2 && p.z < bestZ)
 				{
 					bestZ = p.z;
@@ -2015,7 +2005,7 @@ namespace UnityEngine
 		// Boxes meet in the screen's plane (x, y), whatever their depth.
 		static bool Overlap(Collider a, Collider b)
 		{
-			Vector3 pa = a.transform.position + a.center, pb = b.transform.position + b.center;
+			Vector3 pa = a.transform.position, pb = b.transform.position;
 			return Math.Abs(pa.x - pb.x) < (a.size.x + b.size.x) / 2
 				&& Math.Abs(pa.y - pb.y) < (a.size.y + b.size.y) / 2;
 		}

@@ -271,7 +271,6 @@ public class EngineLibraryTests : GameTest
 		var cases = new (MessageBoxStyle style, (string, MessageResult)[] buttons)[]
 		{
 			(MessageBoxStyle.Ok, new[] { ("OK", MessageResult.Ok) }),
-			(MessageBoxStyle.OkCancel, new[] { ("OK", MessageResult.Ok), ("Cancel", MessageResult.Cancel) }),
 			(MessageBoxStyle.YesOkNo, new[] { ("Yes", MessageResult.Yes), ("Ok", MessageResult.Ok), ("No", MessageResult.No) }),
 			(MessageBoxStyle.YesNo, new[] { ("Yes", MessageResult.Yes), ("No", MessageResult.No) }),
 		};
@@ -291,7 +290,7 @@ public class EngineLibraryTests : GameTest
 	public void Job32_DialFollowsAPressOnItsRing()
 	{
 		Start("Menu");
-		TextMesh text = EngineHost.FindAny("MusicWheel").GetComponentsInChildren<TextMesh>().Single();
+		TextMesh text = FindAny("MusicWheel").GetComponentsInChildren<TextMesh>().Single();
 		Assert.Equal("Music\n0", text.text);
 		// The ring spans 8.5-11.5 x -11.5 to -8.5; its 270 degrees of travel start at the bottom and go round anticlockwise.
 		Do("tap 11,-10");

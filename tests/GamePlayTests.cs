@@ -4,7 +4,7 @@ using Xunit;
 
 public class GamePlayTests : GameTest
 {
-	static GameObject Get(string name) => EngineHost.FindAny(name);
+	static GameObject Get(string name) => FindAny(name);
 
 	static Transform Player => Get("Player").transform;
 

@@ -88,7 +88,10 @@ public abstract class GameTest : IDisposable
 
 	protected static string Scene => Application.loadedLevelName;
 
-	protected static string TextOf(string name) => EngineHost.FindAny(name).GetComponent<TextMesh>().text;
+	/// <summary>The first live object of that name, active or not.</summary>
+	protected static GameObject FindAny(string name) => EngineHost.Objects.FirstOrDefault(go => go.name == name);
+
+	protected static string TextOf(string name) => FindAny(name).GetComponent<TextMesh>().text;
 
 	public void Dispose()
 	{

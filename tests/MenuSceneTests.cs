@@ -14,7 +14,7 @@ public class MenuSceneTests : GameTest
 
 	static string Message(string code) => MultilingualManager.GetRegionalText(code, "English").Message;
 
-	static bool Active(string name) => EngineHost.FindAny(name).activeInHierarchy;
+	static bool Active(string name) => FindAny(name).activeInHierarchy;
 
 	string LastAlert => Output.Split('\n').Select(l => l.TrimEnd('\r')).Last(l => l.StartsWith("[alert] "));
 
@@ -128,7 +128,7 @@ public class MenuSceneTests : GameTest
 	{
 		Start("CharacterSelection");
 		Do("wait 1.1", "tap Rahul");
-		Assert.Equal(Color.green, EngineHost.FindAny("Rahul").renderer.material.color);
+		Assert.Equal(Color.green, FindAny("Rahul").renderer.material.color);
 		Assert.Equal("Rahul", PlayerPrefs.GetString("Player", ""));
 		Assert.Contains("[analytics] LeaderWise Play Count Leader=Rahul", Output);
 		Do("wait 0.5");
@@ -195,9 +195,9 @@ public class MenuSceneTests : GameTest
 		Do("tap LeaderBoardButton");
 		Assert.Equal("Leaderboard", TextOf("Title"));
 		Do("tap CloseLeaderBoard");
-		Assert.Null(EngineHost.FindAny("Title"));
+		Assert.Null(FindAny("Title"));
 		Do("tap LeaderBoardButton", "key Escape");
-		Assert.Null(EngineHost.FindAny("Title"));
+		Assert.Null(FindAny("Title"));
 		Assert.DoesNotContain("[app] quit", Output);
 
 		Do("tap Share");
@@ -270,7 +270,7 @@ public class MenuSceneTests : GameTest
 	public void PaidPurchasesGrantTheirItemsAndUnlockThePlanes()
 	{
 		Start("Menu");
-		Button planeBG = EngineHost.FindAny("PlaneBG1").GetComponent<Button>();
+		Button planeBG = FindAny("PlaneBG1").GetComponent<Button>();
 		Assert.False(planeBG.enabled);
 
 		Paid("buy2planes.redsputter");

@@ -157,12 +157,12 @@ public class ProfileSceneTests : GameTest
 	{
 		Start();
 		Do("tap 02_Note");
-		Assert.True(EngineHost.FindAny("SignUp").activeSelf);
-		Assert.False(EngineHost.FindAny("Login").activeSelf);
+		Assert.True(FindAny("SignUp").activeSelf);
+		Assert.False(FindAny("Login").activeSelf);
 
 		Do("tap 08_Back", "tap 14_GarviZoLogo");
-		Assert.True(EngineHost.FindAny("Login").activeSelf);
-		Assert.False(EngineHost.FindAny("SignUp").activeSelf);
+		Assert.True(FindAny("Login").activeSelf);
+		Assert.False(FindAny("SignUp").activeSelf);
 		Assert.Contains("[url] http://www.studio.example", Output);
 	}
 
@@ -232,7 +232,6 @@ public class ProfileSceneTests : GameTest
 	{
 		string mail = NewMail();
 		Start();
-		FacebookAndroid.SetAccount("", "", "");
 		Do("tap 10_FacebookLogin");
 		Assert.Equal(Alert("306"), LastAlert);
 		Assert.Equal("Profile", Scene);

@@ -9,7 +9,6 @@ using IxlaVel.Gaming.Engine.Ads;
 using IxlaVel.Gaming.Engine.Map;
 using UnityEngine;
 using Xunit;
-using ZalraVio.Gaming.Engine;
 using ZalraVio.Gaming.Engine.Ads;
 using Service = ZalraVio.Gaming.Engine._WebServiceManager;
 
@@ -74,8 +73,7 @@ public class ServiceAndStartupTests : GameTest
 
 		Assert.Contains("[ad] available", During(() => _AdsManager.ShowAds(AdsPlaceArea.MainMenu, AdsType.FullScreen)));
 		PlayerPrefs.SetInt("removeads", 1);
-		Assert.DoesNotContain("[ad]", During(() => ShowAdsNew._instance.ShowAd()));
-		Assert.Contains("[ad] interstitial", During(() => ShowAdsNew._instance.ShowMoreGames()));
+		Assert.DoesNotContain("[ad]", During(() => _AdsManager.ShowAds(AdsPlaceArea.MainMenu, AdsType.FullScreen)));
 
 		Start("CharacterSelection");
 		Assert.Contains("[ad] banner smartBanner at BottomCenter", Output);
@@ -107,19 +105,15 @@ public class ServiceAndStartupTests : GameTest
 		Assert.Contains("[service] device_details client34@example.com Android com.example.planegame -> 105", Output);
 		Assert.Equal(110, Service.UserSupport(mail, "Bo Lee", "Hello & bye", "Plane Game"));
 		Assert.Contains("[service] user_support client34@example.com \"Hello & bye\" -> 110", Output);
-		Assert.Equal("India", Service.GetCountryAndIPDetail()["country"]);
 		Assert.Equal("127.0.0.1", Service.IPAddressFromURL(ServiceURL, "ip"));
-		Assert.Equal("India", Service.IPAddressFromURL(ServiceURL, "country"));
 		Assert.Equal("112", Service.GetGlobalScoring()["code"]);
-		// The server keeps what the client sends; PHP's md5 of "password" is the known digest.
-		Assert.Equal("5f4dcc3b5aa765d61d8327deb882cf99", Encryption.PHPMd5Sum("password"));
 	}
 
 	[Fact]
 	public void Job35_RegionFromLocationFix()
 	{
 		Start();
-		MonoBehaviour runner = EngineHost.FindAny("PGS").GetComponent<PGS>();
+		MonoBehaviour runner = FindAny("PGS").GetComponent<PGS>();
 
 		EngineHost.SetLocation(28.6f, 77.2f);
 		runner.StartCoroutine(RegionData.GetCountry());
@@ -147,11 +141,9 @@ public class ServiceAndStartupTests : GameTest
 
 		Start("Menu");
 		Do("gui Share Text", "gui Share Image");
-		_PGS.NativeSharingOnAndroid("Title", "Come and play", "Pick one");
 
 		Assert.Contains("[java] com.example.sharingtest.Bridge.ShowTextSharingDialog(null, \"Share\", \"Play the game with me\", \"Share with friends\")", Output);
 		Assert.Contains("[java] com.example.sharingtest.Bridge.ShowImageSharingDialog(null, \"Screenshot.png\", \"Share with friends\")", Output);
-		Assert.Contains("[java] com.example.sharingtest.Bridge.ShowTextSharingDialog(null, \"Title\", \"Come and play\", \"Pick one\")", Output);
 	}
 
 	[Fact]

@@ -21,7 +21,7 @@ public class Button : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetMouseButtonUp(0) && Camera.main != null)
+		if (Input.GetMouseButtonUp(0))
 		{
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out hit) && hit.collider.gameObject == gameObject)

@@ -10,9 +10,6 @@ public static class NotificationCentre
 {
 	static Dictionary<string, List<Component>> observers = new Dictionary<string, List<Component>>();
 
-	/// <summary>
-	/// An observer added twice for the same name still gets each post once.
-	/// </summary>
 	public static void AddObserver(Component observer, string name)
 	{
 		List<Component> list;
@@ -21,10 +18,7 @@ public static class NotificationCentre
 			list = new List<Component>();
 			observers[name] = list;
 		}
-		if (!list.Contains(observer))
-		{
-			list.Add(observer);
-		}
+		list.Add(observer);
 	}
 
 	public static void PostNotification(Component sender, string name)

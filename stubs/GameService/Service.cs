@@ -25,6 +25,9 @@ namespace GameService
 		// The MD5 the client sends for an empty password (a social-login sign-up).
 		const string EmptyPasswordHash = "d41d8cd98f00b204e9800998ecf8427e";
 
+		// The actions on an existing account: each answers 202 without an e-mail, 204 for an unknown one.
+		static readonly string[] AccountActions = { "check_user", "authentication", "user_verification", "verify", "resend_verifcation", "profile_update", "forgot_password", "change_password" };
+
 		sealed class User
 		{
 			public string EMail, FirstName, LastName, PasswordHash, UserID, Created;
@@ -94,10 +97,15 @@ namespace GameService
 			string email = Get(q, "EmailID");
 			User user;
 			users.TryGetValue(email, out user);
+			if (user == null && Array.IndexOf(AccountActions, action) >= 0)
+			{
+				reply["code"] = email.Length == 0 ? "202" : "204";
+				return email;
+			}
 			switch (action)
 			{
 				case "check_user":
-					reply["code"] = email.Length == 0 ? "202" : user == null ? "204" : "207";
+					reply["code"] = "207";
 					return email;
 				case "registration":
 					string type = Get(q, "ProfileType");
@@ -126,9 +134,7 @@ namespace GameService
 					}
 					return email + " (" + type + ")";
 				case "authentication":
-					if (email.Length == 0) reply["code"] = "202";
-					else if (user == null) reply["code"] = "204";
-					else if (!string.Equals(user.PasswordHash, Get(q, "Passcode"), StringComparison.OrdinalIgnoreCase)) reply["code"] = "201";
+					if (!string.Equals(user.PasswordHash, Get(q, "Passcode"), StringComparison.OrdinalIgnoreCase)) reply["code"] = "201";
 					else
 					{
 						reply["code"] = "100";
@@ -142,27 +148,20 @@ namespace GameService
 					return email;
 				case "user_verification":
 				case "verify":
-					if (email.Length == 0) reply["code"] = "202";
-					else if (user == null) reply["code"] = "204";
-					else
+					if (action == "verify")
 					{
-						if (action == "verify")
-						{
-							user.Verified = true;
-						}
-						reply["code"] = user.Verified ? "120" : "220";
-						reply["Verified"] = user.Verified ? "Yes" : "No";
-						reply["TimeExceed"] = !user.Verified && user.GraceUsed ? "Yes" : "No";
-						if (action == "user_verification" && !user.Verified)
-						{
-							user.GraceUsed = true;
-						}
+						user.Verified = true;
+					}
+					reply["code"] = user.Verified ? "120" : "220";
+					reply["Verified"] = user.Verified ? "Yes" : "No";
+					reply["TimeExceed"] = !user.Verified && user.GraceUsed ? "Yes" : "No";
+					if (action == "user_verification" && !user.Verified)
+					{
+						user.GraceUsed = true;
 					}
 					return email;
 				case "resend_verifcation":
-					if (email.Length == 0) reply["code"] = "202";
-					else if (user == null) reply["code"] = "204";
-					else if (user.Verified) reply["code"] = "309";
+					if (user.Verified) reply["code"] = "309";
 					else
 					{
 						SendVerification(host, email);
@@ -171,9 +170,7 @@ namespace GameService
 					return email;
 				case "profile_update":
 					string id = Get(q, "UserID");
-					if (email.Length == 0) reply["code"] = "202";
-					else if (user == null) reply["code"] = "204";
-					else if ((id.Length > 0 && id != user.UserID) || Get(q, "Firstname").Length == 0 || Get(q, "Lastname").Length == 0) reply["code"] = "302";
+					if ((id.Length > 0 && id != user.UserID) || Get(q, "Firstname").Length == 0 || Get(q, "Lastname").Length == 0) reply["code"] = "302";
 					else
 					{
 						user.FirstName = Get(q, "Firstname");
@@ -182,19 +179,12 @@ namespace GameService
 					}
 					return email + " " + Get(q, "Firstname") + " " + Get(q, "Lastname");
 				case "forgot_password":
-					if (email.Length == 0) reply["code"] = "202";
-					else if (user == null) reply["code"] = "204";
-					else
-					{
-						Console.WriteLine("[mail] password reset sent to " + email);
-						reply["code"] = "104";
-					}
+					Console.WriteLine("[mail] password reset sent to " + email);
+					reply["code"] = "104";
 					return email;
 				case "change_password":
 					string userId = Get(q, "UserID");
-					if (email.Length == 0) reply["code"] = "202";
-					else if (user == null) reply["code"] = "204";
-					else if (userId.Length > 0 && userId != user.UserID) reply["code"] = "303";
+					if (userId.Length > 0 && userId != user.UserID) reply["code"] = "303";
 					else if (!string.Equals(user.PasswordHash, Get(q, "Current"), StringComparison.OrdinalIgnoreCase)) reply["code"] = "201";
 					else
 					{

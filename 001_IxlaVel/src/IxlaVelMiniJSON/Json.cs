@@ -12,10 +12,6 @@ namespace IxlaVelMiniJSON
 	{
 		public static object Deserialize(string json)
 		{
-			if (json == null)
-			{
-				return null;
-			}
 			using (JsonDocument document = JsonDocument.Parse(json))
 			{
 				return ToObject(document.RootElement);

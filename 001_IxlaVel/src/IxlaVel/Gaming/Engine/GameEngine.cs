@@ -57,22 +57,16 @@ namespace IxlaVel.Gaming.Engine
 		}
 
 		/// <summary>
-		/// Centred on the object's screen point, sized by its mesh bounds, or by its collider when it
-		/// has no mesh.
+		/// Centred on the object's screen point, sized by its mesh bounds.
 		/// </summary>
 		public static Rect GetBoundingRect(Transform target, Camera cam)
 		{
 			Vector3 centre = cam.WorldToScreenPoint(target.position);
 			Vector3 size = Vector3.zero;
 			MeshFilter meshFilter = target.GetComponent<MeshFilter>();
-			Collider collider = target.GetComponent<Collider>();
 			if (meshFilter != null && meshFilter.mesh != null)
 			{
 				size = meshFilter.mesh.bounds.size;
-			}
-			else if (collider != null)
-			{
-				size = collider.size;
 			}
 			return new Rect(centre.x - size.x / 2, centre.y - size.y / 2, size.x, size.y);
 		}
@@ -83,10 +77,6 @@ namespace IxlaVel.Gaming.Engine
 		/// </summary>
 		public static void ReGenHashTableData(Dictionary<string, object> source, ref Dictionary<string, object> destination, string prefix)
 		{
-			if (source == null)
-			{
-				return;
-			}
 			foreach (KeyValuePair<string, object> item in source)
 			{
 				Dictionary<string, object> nested = item.Value as Dictionary<string, object>;

@@ -12,8 +12,8 @@ namespace IxlaVel.Gaming.Engine
 {
 	public abstract class _PGS : MonoBehaviour
 	{
-		const string LoginKey = "LoginInformation";
-		const string ProgressKey = "PlayerProgress_";
+		const string LOGIN_KEY = "LoginInformation";
+		const string PROGRESS_KEY = "PlayerProgress_";
 
 		public static string ApplicationName = string.Empty;
 		public static string BundleIdentifier = string.Empty;
@@ -60,7 +60,7 @@ namespace IxlaVel.Gaming.Engine
 		void Awake()
 		{
 			IsLoadGame = false;
-			string saved = PlayerPrefs.GetString(LoginKey, string.Empty);
+			string saved = PlayerPrefs.GetString(LOGIN_KEY, string.Empty);
 			if (!string.IsNullOrEmpty(saved))
 			{
 				try
@@ -86,18 +86,18 @@ namespace IxlaVel.Gaming.Engine
 
 		public static void SaveLoginInformation()
 		{
-			PlayerPrefs.SetString(LoginKey, GameEngine.Serialize(CurrentProfile, SerializationType.XML));
+			PlayerPrefs.SetString(LOGIN_KEY, GameEngine.Serialize(CurrentProfile, SerializationType.XML));
 		}
 
 		public static void SavePlayerPreferences()
 		{
-			PlayerPrefs.SetString(ProgressKey + CurrentProfile.EMailID, GameEngine.Serialize(PlayerProgress, SerializationType.XML));
+			PlayerPrefs.SetString(PROGRESS_KEY + CurrentProfile.EMailID, GameEngine.Serialize(PlayerProgress, SerializationType.XML));
 		}
 
 		public static void LoadPlayerPreferences()
 		{
 			PlayerPreferance progress = null;
-			string saved = PlayerPrefs.GetString(ProgressKey + CurrentProfile.EMailID, string.Empty);
+			string saved = PlayerPrefs.GetString(PROGRESS_KEY + CurrentProfile.EMailID, string.Empty);
 			if (!string.IsNullOrEmpty(saved))
 			{
 				try

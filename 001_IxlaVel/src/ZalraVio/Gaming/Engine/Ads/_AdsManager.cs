@@ -1,5 +1,5 @@
 /*
- * Shows an ad through the scene's ShowAdsNew, when there is one.
+ * Shows an ad through the scene's ShowAdsNew.
  */
 using IxlaVel.Gaming.Engine.Ads;
 
@@ -9,10 +9,7 @@ namespace ZalraVio.Gaming.Engine.Ads
 	{
 		public static void ShowAds(AdsPlaceArea placeArea, AdsType type)
 		{
-			if (ShowAdsNew._instance != null)
-			{
-				ShowAdsNew._instance.ShowAd();
-			}
+			ShowAdsNew._instance.ShowAd();
 		}
 	}
 }
