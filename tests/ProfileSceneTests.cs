@@ -272,7 +272,7 @@ public class ProfileSceneTests : GameTest
 
 			string[] checks = Regex.Matches(Output, @"\[service\] user_verification " + Regex.Escape(mail) + @" -> (\d+)").Select(m => m.Groups[1].Value).ToArray();
 			Assert.Equal(branch == "verified" ? "MainMenu" : "Profile", Scene);
-			if (branch != "verified") Assert.Equal(1f, EngineHost.FindAny("ScreenLayout").transform.localScale.x);
+			if (branch != "verified") Assert.Equal(1f, FindAny("ScreenLayout").transform.localScale.x);
 			Assert.Contains(branch == "verified" ? "<Status>LOGIN</Status>" : "<Status>logout</Status>", Saved);
 			switch (branch)
 			{

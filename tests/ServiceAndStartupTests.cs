@@ -106,6 +106,7 @@ public class ServiceAndStartupTests : GameTest
 		Assert.Contains("[service] device_details client34@example.com Android com.example.planegame -> 105", Output);
 		Assert.Equal(110, Service.UserSupport(mail, "Bo Lee", "Hello & bye", "Plane Game"));
 		Assert.Contains("[service] user_support client34@example.com \"Hello & bye\" -> 110", Output);
+		Assert.Equal("127.0.0.1", Service.GetCountryAndIPDetail()["query"]);
 		Assert.Equal("127.0.0.1", Service.IPAddressFromURL(ServiceURL, "ip"));
 		Assert.Equal("112", Service.GetGlobalScoring()["code"]);
 	}
