@@ -1,6 +1,6 @@
 /*
  * Assets in the Resources folder that the engine library loads by path: the message box parts (button and tint
- * prefabs, the model whose two child meshes are the box and the button, their materials).
+ * prefabs, the model whose two child meshes are the box and the button, their materials, the fonts of the texts).
  */
 using UnityEngine;
 
@@ -27,9 +27,8 @@ public static partial class Scenes
 			root.AddComponent<MeshRenderer>();
 			root.AddComponent<MessageButton>();
 		}));
-		// "Fonts/Message" and "Fonts/MessageButtonText" are loaded both as Font and as Material by the same untyped
-		// call, which no single asset can answer: they stay unregistered, so the Font is null and the text renderer
-		// keeps its blank material.
+		EngineHost.RegisterAsset("Fonts/Message", new Font { name = "Message", material = new Material { name = "Message" } });
+		EngineHost.RegisterAsset("Fonts/MessageButtonText", new Font { name = "MessageButtonText", material = new Material { name = "MessageButtonText" } });
 	}
 
 	/// <summary>A child carrying a MeshFilter whose mesh has bounds of that size; returns the child.</summary>

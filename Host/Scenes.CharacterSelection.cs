@@ -51,11 +51,8 @@ public static partial class Scenes
 		Tappable("StudioLink", info, 4, 0, "garvizoclick");
 		select.developerInfoObject = info;
 
-		// CharacterSelect starts the level on a press over any collider without one of its own tags; in the engine
-		// these GUI buttons sit outside the main camera's ray, here every camera casts the same ray, so they carry
-		// the harmless CloseDeveloperInfo tag.
-		NotifyButton("Share", null, -8, -5, "Sharing", "CloseDeveloperInfo");
-		NotifyButton("LeaderBoardButton", null, -4, -5, "OpenLeaderBoardGlobal", "CloseDeveloperInfo");
+		NotifyButton("Share", null, -8, -5, "Sharing");
+		NotifyButton("LeaderBoardButton", null, -4, -5, "OpenLeaderBoardGlobal");
 		Obj("MainMenu").AddComponent<MainMenu>();
 		NotifyButton("Play", null, 4, -5, "Play");
 	}

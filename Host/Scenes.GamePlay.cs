@@ -145,7 +145,8 @@ public static partial class Scenes
 			saveMe.Plane3.AddComponent<exSpriteAnimation>();
 			saveMe.Plane3.SetActive(false);
 			saveMe.timer = Obj("Timer", root, 0, -1).AddComponent<exSpriteBorder>();
-			saveMe.timer.width = 256;
+			// It shrinks by one every two seconds and runs out at 64: about eight seconds to decide.
+			saveMe.timer.width = 69;
 		});
 	}
 

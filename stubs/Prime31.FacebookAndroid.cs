@@ -17,7 +17,8 @@ public static class FacebookAndroid
 	internal static string firstName, lastName, email;
 	internal static bool loggedIn;
 
-	// Host side: the account a login opens a session for; a null or empty e-mail means no account.
+	// Host side: the account a login opens a session for; a null or empty e-mail means no account, "-" an account that
+	// does not share its e-mail.
 	public static void SetAccount(string first, string last, string email)
 	{
 		firstName = first;
@@ -107,7 +108,7 @@ public class Facebook
 		get { return theInstance; }
 	}
 
-	// Answers the account's id, names and e-mail (the caller asks only for "me?fields=...").
+	// Answers the account's id, names and e-mail, if it shares one (the caller asks only for "me?fields=...").
 	public void graphRequest(string graphPath, HTTPVerb httpMethod, Action<string, object> completionHandler)
 	{
 		string error = FacebookAndroid.loggedIn ? null : "not logged in";
@@ -121,7 +122,10 @@ public class Facebook
 		user["id"] = "100001";
 		user["first_name"] = FacebookAndroid.firstName;
 		user["last_name"] = FacebookAndroid.lastName;
-		user["email"] = FacebookAndroid.email;
+		if (FacebookAndroid.email != "-")
+		{
+			user["email"] = FacebookAndroid.email;
+		}
 		user["name"] = FacebookAndroid.firstName + " " + FacebookAndroid.lastName;
 		completionHandler(null, user);
 	}

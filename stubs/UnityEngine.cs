@@ -1348,6 +1348,7 @@ namespace UnityEngine
 
 	public sealed class Font : Object
 	{
+		public Material material { get; set; }
 	}
 
 	public sealed class Mesh : Object

@@ -141,6 +141,8 @@ public class GamePlayTests : GameTest
 		Play(coins: 10);
 		Crash(3);
 		Assert.Equal(1, Count<SaveMe>());
+		// The timer shrinks by one every two seconds.
+		Assert.Equal(68, Get("Timer").GetComponent<exSpriteBorder>().width);
 
 		Do("tap Plane1");
 		Assert.Equal("GamePlay", Scene);
@@ -157,6 +159,8 @@ public class GamePlayTests : GameTest
 		Do("wait 10");
 		Assert.Equal(0, Count<SaveMe>());
 		Assert.Equal(1, Count<GameOverScript>());
+		// The run enters the top five once, with its final score.
+		Assert.Equal(new[] { 3, 0 }, new[] { PlayerPrefs.GetInt("BestScore"), PlayerPrefs.GetInt("HighScore1") });
 	}
 
 	[Fact]

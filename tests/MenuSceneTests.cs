@@ -212,7 +212,8 @@ public class MenuSceneTests : GameTest
 		Assert.Null(FindAny("Title"));
 		Assert.DoesNotContain("[app] quit", Output);
 
-		Do("tap Share");
+		// A button that is no leader starts no game.
+		Do("tap Share", "wait 0.6");
 		Assert.Contains("[analytics] ShareData post=NativeSharingOpened", Output);
 		Do("key Escape");
 		Assert.Contains("[app] quit", Output);

@@ -77,7 +77,7 @@ public class ProfileSceneTests : GameTest
 	[Fact]
 	public void Job01_SignUpByEMail()
 	{
-		string mail = NewMail();
+		string mail = NewMail().Replace(".org", ".info");
 		Start();
 		SignUp("Ann", "Lee", mail, Password, Password);
 
@@ -139,8 +139,12 @@ public class ProfileSceneTests : GameTest
 	{
 		string mail = NewMail();
 		Start();
-		Do("facebook Cy Dee " + mail, "tap 10_FacebookLogin");
+		// An account that shares no e-mail cannot sign in.
+		Do("facebook Cy Dee -", "tap 10_FacebookLogin");
+		Assert.Equal(Alert("306"), LastAlert);
+		Assert.Equal("Profile", Scene);
 
+		Do("facebook Cy Dee " + mail, "tap 10_FacebookLogin");
 		Assert.Contains("[service] registration " + mail + " (Facebook) -> 101", Output);
 		Assert.Equal(Alert("106"), LastAlert);
 		Assert.Equal("MainMenu", Scene);

@@ -13,13 +13,13 @@ public class AudioInBG : MonoBehaviour
 	
 	void Start ()
 	{
-		GameObject go_audio = GameObject.Find("AudioInBG");
-		
-		
 		// A copy carried over from an earlier scene is destroyed so only one player remains.
-		if (go_audio != gameObject)
+		foreach (AudioInBG go_audio in FindObjectsOfType(typeof(AudioInBG)))
 		{
-			Destroy(go_audio);
+			if (go_audio != this)
+			{
+				Destroy(go_audio.gameObject);
+			}
 		}
 		
 		DontDestroyOnLoad (gameObject);

@@ -221,6 +221,8 @@ public class CharacterSelect : MonoBehaviour {
 			PlayerPrefs.SetString("Player","Mulayam");
 			light_Mulayam.renderer.material = red_Light;
 			break;
+		default:
+			return;
 		}
 		StartCoroutine(StartLevel());
 	}

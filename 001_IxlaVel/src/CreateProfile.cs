@@ -436,6 +436,7 @@ public class CreateProfile : MonoBehaviour
 			}
 			else
 			{
+				PasswordSU.text = tempText;
 				PasswordSU.renderer.material = FontMat[1];
 			}
 		}
@@ -475,6 +476,7 @@ public class CreateProfile : MonoBehaviour
 			}
 			else
 			{
+				RetypePasswordSU.text = tempText;
 				RetypePasswordSU.gameObject.renderer.material = FontMat[1];
 			}
 		}
@@ -557,6 +559,7 @@ public class CreateProfile : MonoBehaviour
 			}
 			else
 			{
+				PasswordLI.text = tempText;
 				PasswordLI.gameObject.renderer.material = FontMat[1];
 			}
 		}

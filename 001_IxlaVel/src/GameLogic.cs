@@ -46,6 +46,8 @@ public class GameLogic : MonoBehaviour
 	float travelDistance = 0;
 	float ObstacleCreateDistance;
 	float rotDis;
+	// The score a continue carried over, which the table already holds; -1 on a fresh run.
+	int continuedScore = -1;
 	
 	public static float GameSpeed = 2f;
 	
@@ -148,6 +150,7 @@ public class GameLogic : MonoBehaviour
 		// On a continue the score saved at the crash carries over; coins were already reloaded
 		// from prefs in MainStart.
 		Score = PlayerPrefs.GetInt("Score", 0);
+		continuedScore = Score;
 		
 		TapToPlay.SetActive(false);
 		
@@ -409,6 +412,21 @@ public class GameLogic : MonoBehaviour
 	/// </summary>
 	void HighScore()
 	{
+		// A continued run's entry from its earlier crash is taken out first, so the run holds one
+		// place, with its final score.
+		if (continuedScore >= 0)
+		{
+			string[] table = { "BestScore", "HighScore1", "HighScore2", "HighScore3", "HighScore4" };
+			int at = System.Array.FindIndex(table, key => PlayerPrefs.GetInt(key, 0) == continuedScore);
+			for (int i = at; i >= 0 && i < 4; i++)
+			{
+				PlayerPrefs.SetInt(table[i], PlayerPrefs.GetInt(table[i + 1], 0));
+			}
+			if (at >= 0)
+			{
+				PlayerPrefs.SetInt("HighScore4", 0);
+			}
+		}
 		if (PlayerPrefs.GetInt("BestScore", 0) < Score)
 		{
 			PlayerPrefs.SetInt("HighScore4", PlayerPrefs.GetInt("HighScore3", 0));

@@ -29,6 +29,11 @@ public class GameOverScript : MonoBehaviour
         // Cleared on each game-over so local scores do not carry across panels.
         LocalScores = new Dictionary<string,string>();
     }
+
+    private void OnDestroy()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent -= alertCllicked;
+    }
 	
 	void Start () 
 	{

@@ -54,6 +54,7 @@ public class SaveMe : MonoBehaviour
                 Plane1.SetActive(false);
                 break;
         }
+        StartCoroutine(DecreaseTimer());
     }
 
     IEnumerator DecreaseTimer()
@@ -68,8 +69,6 @@ public class SaveMe : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        StartCoroutine(DecreaseTimer());
-
         GameOver();
 
         if (Input.GetMouseButtonDown(0))

@@ -164,7 +164,7 @@ namespace IxlaVel.Gaming.Engine
             messagePosition = new Vector3 (meshFilter.mesh.bounds.size.x / 2, meshFilter.mesh.bounds.size.y / 2, 0.15f);
             gameObjectText.transform.parent = gameObject.transform;
             gameObjectText.GetComponent<TextMesh> ().font = fontMessage;
-            gameObjectText.renderer.material = (Material)Resources.Load ("Fonts/Message");
+            gameObjectText.renderer.material = fontMessage.material;
             // FontColor is read here, once; changing it after Start does not recolour the text.
             gameObjectText.renderer.material.SetColor ("_Color", FontColor);
             gameObjectText.GetComponent<TextMesh> ().text = Message;
@@ -356,11 +356,11 @@ namespace IxlaVel.Gaming.Engine
             // digits; 7 gives MessageBox_007.
             messageBoxName = "MessageBox_" + UnityEngine.Random.Range(0,500).ToString().PadLeft(3, '0');
             
-			// Reading Instance creates the box and runs its Awake; the object is then looked up by
-			// name to give it the message text.
+			// Reading Instance creates the box and runs its Awake; that box then gets the message
+			// text.
 			if(Instance != null)
             { 
-                GameObject tempInstance = GameObject.Find(messageBoxName);
+                GameObject tempInstance = instance.gameObject;
                 tempInstance.GetComponent<MessageBox>().Message = message;
                 tempInstance.SetActiveRecursively(true);
 

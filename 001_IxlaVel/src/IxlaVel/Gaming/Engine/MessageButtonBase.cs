@@ -63,7 +63,7 @@ namespace IxlaVel.Gaming.Engine
             buttonFont = (Font)Resources.Load ("Fonts/MessageButtonText");
             gameObjectText.transform.parent = gameObject.transform;
             gameObjectText.GetComponent<TextMesh> ().font = buttonFont;
-            gameObjectText.renderer.material = (Material)Resources.Load ("Fonts/MessageButtonText");
+            gameObjectText.renderer.material = buttonFont.material;
             gameObjectText.renderer.material.SetColor ("_Color",  FontColor);
             gameObjectText.GetComponent<TextMesh> ().text = Text;
             gameObjectText.GetComponent<TextMesh> ().alignment = TextAlignment.Center;

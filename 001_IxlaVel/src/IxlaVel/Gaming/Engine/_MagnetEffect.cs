@@ -52,12 +52,11 @@ namespace IxlaVel.Gaming.Engine
 		// Use this for initialization
 		void Start ()
 		{			
-			// GetComponentsInChildren includes this object's own Transform first; the next step
-			// removes it.
+			// GetComponentsInChildren includes this object's own Transform; the next step removes
+			// it.
 			childs.AddRange(gameObject.GetComponentsInChildren<Transform>());
 			
-			if(childs.Count > 0)
-				childs.RemoveAt(0);		
+			childs.Remove(transform);		
 
 			// Applies the current shared setting again, so a fresh instance re-runs
 			// GameObject.Find on the last name.

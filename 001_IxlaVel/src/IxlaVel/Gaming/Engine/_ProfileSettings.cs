@@ -24,7 +24,7 @@ namespace IxlaVel.Gaming.Engine
 
         //EMail
         public static Regex RGXPassword = new Regex(@"^[^\ ]{5,15}$");
-        public static Regex RGXEMail = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+        public static Regex RGXEMail = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
 
         //Multilingual
         public TextMesh MLLoginTitle;
@@ -570,13 +570,19 @@ namespace IxlaVel.Gaming.Engine
             }
             else
             {
-                // The reply must hold first_name, last_name and email. A missing key makes the
-                // dictionary lookup throw.
+                // The reply must hold first_name, last_name and email; without an e-mail the
+                // sign-in fails with the 306 text.
                 if (!_PGS.IsFBLoaded && regType == "Facebook")
                 {
                     Dictionary<string, object> temp = result as Dictionary<string, object>;
                     Dictionary<string, object> data = new Dictionary<string, object>();
                     GameEngine.ReGenHashTableData(temp, ref data, string.Empty);
+                    if (!data.ContainsKey("email"))
+                    {
+                        message = MultilingualManager.GetRegionalText("306", _PGS.Language).Message;
+                        EtceteraAndroid.showAlert(_PGS.MLProfileMessageBoxTitle, message, "OK!");
+                        return;
+                    }
                     firstName = data["first_name"].ToString();
                     lastName = data["last_name"].ToString();
                     email = data["email"].ToString();
@@ -840,7 +846,7 @@ namespace IxlaVel.Gaming.Engine
 
         /// <summary>
         /// Added on enable and removed on disable so the resend handler is hooked only while this
-        /// screen is active. The Awake hooks are never removed.
+        /// screen is active. The Awake hooks are removed when the screen is destroyed.
         /// </summary>
         private void OnEnable()
         {
@@ -850,6 +856,13 @@ namespace IxlaVel.Gaming.Engine
         private void OnDisable()
         {
             EtceteraAndroidManager.alertButtonClickedEvent -= ResendVerification;
+        }
+
+        private void OnDestroy()
+        {
+            EtceteraAndroidManager.alertButtonClickedEvent -= AlertButtonClicked;
+            FacebookManager.sessionOpenedEvent -= FacebookLogInSuccessfull;
+            FacebookManager.loginFailedEvent -= FacebookLogInFail;
         }
 
         /// <summary>

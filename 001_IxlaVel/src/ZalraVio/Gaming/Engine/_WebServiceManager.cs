@@ -460,7 +460,7 @@ namespace ZalraVio.Gaming.Engine
 			System.Collections.IDictionary xmlDict = new System.Collections.Generic.Dictionary<string, string>();
 			try
 			{
-				xmlDict = (System.Collections.IDictionary)IxlaVelMiniJSON.Json.Deserialize(DataURL);
+				xmlDict = (System.Collections.IDictionary)IxlaVelMiniJSON.Json.Deserialize(DataURL) ?? xmlDict;
 				MyDebug.Log("Ditionary count : " + xmlDict.Count);
 				
 			}
