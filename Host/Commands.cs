@@ -1,5 +1,5 @@
 /*
- * The commands a person gives the device, one a line (DESIGN.md "The host"): taps and holds on the screen, the Back key,
+ * The commands a person gives the device, one a line: taps and holds on the screen, the Back key,
  * the on-screen keyboard, alert and OnGUI buttons, time, network, backgrounding, location and the sign-in account,
  * plus a look at the screen's texts, an object's position and the saved PlayerPrefs. Each command that acts ends with
  * a few frames, so its effects show.

@@ -38,7 +38,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_LocalLeaderboards()
+	public void LocalLeaderboards()
 	{
 		EnterAsGuest();
 		Leaderboards boards = _PGS.PlayerProgress.Leaderboards;
@@ -89,7 +89,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_AchievementReportedToCompletion()
+	public void AchievementReportedToCompletion()
 	{
 		Achievements achievements = new Achievements();
 		achievements.Add("first", "First flight", 10);
@@ -130,7 +130,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_MissionReportedToItsTarget()
+	public void MissionReportedToItsTarget()
 	{
 		Missions missions = new Missions();
 		missions.Add(1, "coins", "Collect coins", 10);
@@ -169,7 +169,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job29_ProgressPerProfileUpgradedAndChores()
+	public void ProgressPerProfileUpgradedAndChores()
 	{
 		// Another profile saved last, so only a load by profile gives the guest its 42 coins.
 		foreach (var (profile, coins) in new[] { ("Guest", 42f), ("other@mail.com", 7f) })
@@ -215,7 +215,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job30_TextsByLanguageFallBackToEnglish()
+	public void TextsByLanguageFallBackToEnglish()
 	{
 		LanguageData english = MultilingualManager.GetRegionalText("100");
 		LanguageData missing = MultilingualManager.GetRegionalText("100", "Klingon");
@@ -252,7 +252,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job31_MessageBoxAnswersTheTappedButton()
+	public void MessageBoxAnswersTheTappedButton()
 	{
 		Scenes.Cameras();
 		var (caller, buttons) = Open(MessageBoxStyle.OkCancel, "Save?");
@@ -288,7 +288,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job32_DialFollowsAPressOnItsRing()
+	public void DialFollowsAPressOnItsRing()
 	{
 		Start("Menu");
 		TextMesh text = FindAny("MusicWheel").GetComponentsInChildren<TextMesh>().Single();
@@ -301,7 +301,7 @@ public class EngineLibraryTests : GameTest
 	}
 
 	[Fact]
-	public void Job33_MagnetPullsEveryMagnetsChildrenUntilTurnedOff()
+	public void MagnetPullsEveryMagnetsChildrenUntilTurnedOff()
 	{
 		GameObject player = Scenes.Obj("Player", null, 20, 0);
 		List<Transform> children = new List<Transform>();

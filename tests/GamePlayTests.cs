@@ -55,7 +55,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_PlayARun()
+	public void PlayARun()
 	{
 		Play("2", coins: 4);
 		Assert.True(Get("PlayerPlane2").activeSelf);
@@ -87,7 +87,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Pause()
+	public void PauseAndResume()
 	{
 		Play();
 		Do("tap", "tap PauseButton");
@@ -117,7 +117,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_MusicToggle()
+	public void MusicToggle()
 	{
 		// From the plane select, whose music GamePlay's own replaces.
 		Start("Menu");
@@ -136,7 +136,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_Continue()
+	public void ContinueAfterACrash()
 	{
 		Play(coins: 10);
 		Crash(3);
@@ -164,7 +164,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_GameOverPanel()
+	public void GameOverPanel()
 	{
 		string[] table = { "BestScore", "HighScore1", "HighScore2", "HighScore3", "HighScore4" };
 		int[] scores = { 30, 20, 10, 5, 2 };
@@ -201,7 +201,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_Sound()
+	public void MusicAndEffectsFollowTheRun()
 	{
 		Play();
 		Do("tap", "wait 3", "tap RETRY", "wait 1");
@@ -212,7 +212,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_Scenery()
+	public void Scenery()
 	{
 		Play();
 		AssertPupilFollowsPlayer();

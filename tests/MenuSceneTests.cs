@@ -44,7 +44,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_ProfilePanelOpensAndClosesForAGuest()
+	public void ProfilePanelOpensAndClosesForAGuest()
 	{
 		Start();
 		Do("tap 11_RegisterLetter");
@@ -60,7 +60,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_EditNameUpdatesTheProfileAndCancelRestoresIt()
+	public void EditNameUpdatesTheProfileAndCancelRestoresIt()
 	{
 		string email = LogIn();
 		Do("tap ProfileButton");
@@ -80,7 +80,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_ChangePassword()
+	public void ChangePassword()
 	{
 		string email = LogIn();
 		void Change(string old, string next) => Do("tap 04_EditProfile",
@@ -101,7 +101,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_ChangeProfileLogsOutToTheChosenForm()
+	public void ChangeProfileLogsOutToTheChosenForm()
 	{
 		LogIn();
 		Do("tap ProfileButton", "tap 05_ChangeProfile");
@@ -123,7 +123,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_TitleMenuPlayLeadsToTheGame()
+	public void TitleMenuPlayLeadsToTheGame()
 	{
 		Start("MainMenu");
 		Do("tap Play");
@@ -133,7 +133,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_TapALeaderToPlay()
+	public void TapALeaderToPlay()
 	{
 		Start("CharacterSelection");
 		Do("wait 1.1", "tap Rahul");
@@ -145,7 +145,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_TapAPlaneToPlay()
+	public void TapAPlaneToPlay()
 	{
 		Start("Menu");
 		Do("tap Plane2", "wait 1");
@@ -154,7 +154,7 @@ public class MenuSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_StorePurchaseIsUnpaidAndGrantsNothing()
+	public void StorePurchaseIsUnpaidAndGrantsNothing()
 	{
 		Start("Menu");
 		Do("tap Buy2Planes", "tap Restore");

@@ -75,7 +75,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_SignUpByEMail()
+	public void SignUpByEMail()
 	{
 		string mail = NewMail().Replace(".org", ".info");
 		Start();
@@ -91,7 +91,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_LogInByEMail()
+	public void LogInByEMail()
 	{
 		string mail = NewMail();
 		Start();
@@ -105,7 +105,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_PlayAsGuest()
+	public void PlayAsGuest()
 	{
 		Start();
 		Do("tap 10_CloseButton");
@@ -121,7 +121,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_ForgotPassword()
+	public void ForgotPassword()
 	{
 		string mail = NewMail();
 		Start();
@@ -135,7 +135,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_FacebookLogin()
+	public void FacebookLogin()
 	{
 		string mail = NewMail();
 		Start();
@@ -152,7 +152,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_ReturningPlayerEntersAtOnce()
+	public void ReturningPlayerEntersAtOnce()
 	{
 		Start();
 		Do("facebook Cy Dee " + NewMail(), "tap 10_FacebookLogin");
@@ -167,7 +167,7 @@ public class ProfileSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_FormSwitchingAndStudioLink()
+	public void FormSwitchingAndStudioLink()
 	{
 		Start();
 		Do("tap 02_Note");

@@ -26,7 +26,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_ConfigurationLoadsAndStartsAnalytics()
+	public void ConfigurationLoadsAndStartsAnalytics()
 	{
 		Start();
 
@@ -45,7 +45,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_PlayTimeCountedAndReported()
+	public void PlayTimeCountedAndReported()
 	{
 		Start("GamePlay");
 		Do("wait 12");
@@ -68,7 +68,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_AdsShownUntilRemoved()
+	public void AdsShownUntilRemoved()
 	{
 		Start("Menu");
 
@@ -81,7 +81,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job34_WebServiceClient()
+	public void WebServiceClient()
 	{
 		Start();
 		const string mail = "client34@example.com";
@@ -112,7 +112,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job35_RegionFromLocationFix()
+	public void RegionFromLocationFix()
 	{
 		Start();
 		MonoBehaviour runner = FindAny("PGS").GetComponent<PGS>();
@@ -139,7 +139,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job36_DeviceDetailsAndAndroidSharing()
+	public void DeviceDetailsAndAndroidSharing()
 	{
 		Assert.Equal(string.Empty, DeviceDetailAndroid.getMacAddress() + DeviceDetailAndroid.getIPAdress()
 			+ DeviceDetailAndroid.getLanguageCode() + DeviceDetailAndroid.getCountryCodeByTelephone());
@@ -153,7 +153,7 @@ public class ServiceAndStartupTests : GameTest
 	}
 
 	[Fact]
-	public void Job37_SupportFeedbackAnswered()
+	public void SupportFeedbackAnswered()
 	{
 		Start();
 		Start("Menu");
