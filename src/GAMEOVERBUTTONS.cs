@@ -248,16 +248,16 @@ public class GAMEOVERBUTTONS : MonoBehaviour
 	
 	public static bool CheckInternetConnection()
 	{
-		bool cmd= false;
+		bool conn = false;
 		if (iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork)
 		{
-			cmd = true;
+			conn = true;
 		}
 		if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) 
 		{
-			cmd = true;
+			conn = true;
 		}
-		return cmd;
+		return conn;
 	}
 	void Local()
 	{

@@ -15,7 +15,7 @@ public class GameOverScript : MonoBehaviour
 
 	public static Dictionary<string,string> LocalScores = new Dictionary<string, string>();
 
-    private void alertCllicked(string btnName)
+    private void alertClicked(string btnName)
     {
         if (btnName == "Login Now")
         {
@@ -25,14 +25,14 @@ public class GameOverScript : MonoBehaviour
 
     private void Awake()
     {
-        EtceteraAndroidManager.alertButtonClickedEvent += alertCllicked;
+        EtceteraAndroidManager.alertButtonClickedEvent += alertClicked;
         // Cleared on each game-over so local scores do not carry across panels.
         LocalScores = new Dictionary<string,string>();
     }
 
     private void OnDestroy()
     {
-        EtceteraAndroidManager.alertButtonClickedEvent -= alertCllicked;
+        EtceteraAndroidManager.alertButtonClickedEvent -= alertClicked;
     }
 	
 	void Start () 

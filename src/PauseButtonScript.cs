@@ -202,9 +202,9 @@ public class PauseButtonScript : MonoBehaviour
 		// the countdown ends.
 		obstacles = FindObjectsOfType(typeof(ObstacleScript)) as ObstacleScript[];
 		
-		foreach (ObstacleScript go in obstacles)
+		foreach (ObstacleScript obstacle in obstacles)
 		{
-			go.GameSpeed = 0;
+			obstacle.GameSpeed = 0;
 		}
 		
 		// Time must run again for WaitForSeconds in the countdown to advance.
@@ -231,9 +231,9 @@ public class PauseButtonScript : MonoBehaviour
 		leaderFace.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
 		leaderFace.GetComponent<GameLogic>().enabled = true;
 		
-		foreach (ObstacleScript go in obstacles)
+		foreach (ObstacleScript obstacle in obstacles)
 		{
-			go.GameSpeed = GameLogic.GameSpeed;
+			obstacle.GameSpeed = GameLogic.GameSpeed;
 		}
 	}
 }

@@ -16,7 +16,7 @@ public class SaveMe : MonoBehaviour
 
     private RaycastHit lastHit;
     private bool stopAnimBool;
-    private bool startAnimPlane1;
+    private bool isPlaneChosen;
 
     public exSpriteBorder timer;
 
@@ -79,7 +79,7 @@ public class SaveMe : MonoBehaviour
             {
                 if (hit.collider.tag == Literals.TAG_PLANE_1 || hit.collider.tag == Literals.TAG_PLANE_2 || hit.collider.tag == Literals.TAG_PLANE_3_TEST || hit.collider.tag == Literals.TAG_PLANE_3)
                 {
-                    startAnimPlane1 = true;
+                    isPlaneChosen = true;
                     PlayAnim(hit);
                     StartCoroutine(PlayGame());
                 }
@@ -106,7 +106,7 @@ public class SaveMe : MonoBehaviour
             {
                 if (hit.collider.tag == Literals.TAG_PLANE_1 || hit.collider.tag == Literals.TAG_PLANE_2 || hit.collider.tag == Literals.TAG_PLANE_3_TEST || hit.collider.tag == Literals.TAG_PLANE_3)
                 {
-                    if (!startAnimPlane1)
+                    if (!isPlaneChosen)
                     {
                         StopAnim(hit);
                     }
@@ -136,7 +136,7 @@ public class SaveMe : MonoBehaviour
             Plane3.SetActive(true);
             PlaneAnim3.enabled = true;
         }
-        if (!startAnimPlane1)
+        if (!isPlaneChosen)
         {
             stopAnimBool = true;
 

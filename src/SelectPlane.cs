@@ -17,7 +17,7 @@ public class SelectPlane : MonoBehaviour
 
     private RaycastHit lastHit;
     private bool stopAnimBool;
-    private bool startAnimPlane1;
+    private bool isPlaneChosen;
     public GameObject BuyButton;
     public GameObject BuyTint1;
     public GameObject BuyTint2;
@@ -77,7 +77,7 @@ public class SelectPlane : MonoBehaviour
             {
                 if (hit.collider.tag == Literals.TAG_PLANE_1 || hit.collider.tag == Literals.TAG_PLANE_2 || hit.collider.tag == Literals.TAG_PLANE_3 || hit.collider.tag == Literals.TAG_PLANE_3_TEST)
                 {
-                    startAnimPlane1 = true;
+                    isPlaneChosen = true;
                     PlayAnim(hit);
                     StartCoroutine(PlayGame(hit));
                 }
@@ -160,7 +160,7 @@ public class SelectPlane : MonoBehaviour
             {
                 if (hit.collider.tag == Literals.TAG_PLANE_1 || hit.collider.tag == Literals.TAG_PLANE_2 || hit.collider.tag == Literals.TAG_PLANE_3_TEST || hit.collider.tag == Literals.TAG_PLANE_3)
                 {
-                    if (!startAnimPlane1)
+                    if (!isPlaneChosen)
                     {
                         StopAnim(hit);
                     }
@@ -190,7 +190,7 @@ public class SelectPlane : MonoBehaviour
             Plane3.SetActive(true);
             PlaneAnim3.enabled = true;
         }
-        if (!startAnimPlane1)
+        if (!isPlaneChosen)
         {
             stopAnimBool = true;
 

@@ -8,7 +8,7 @@ using UnityEngine;
 public class ShareOnAndroid : MonoBehaviour 
 {
 	AndroidJavaClass unityPlayer;
-	AndroidJavaObject adc;
+	AndroidJavaObject bridge;
 	AndroidJavaObject currentActivity;
 	public string titleOfPost = string.Empty;
 	public string text = string.Empty;
@@ -24,10 +24,10 @@ public class ShareOnAndroid : MonoBehaviour
 			// Each press rebuilds the Java handles and fetches the current activity again, so the
 			// fields only hold objects from the latest press.
 			unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			adc = new AndroidJavaObject("com.example.sharingtest.Bridge");
+			bridge = new AndroidJavaObject("com.example.sharingtest.Bridge");
 
 		 	currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-			Debug.Log(adc.CallStatic<string>("ShowTextSharingDialog",currentActivity,titleOfPost,text,dialogTitle));
+			Debug.Log(bridge.CallStatic<string>("ShowTextSharingDialog",currentActivity,titleOfPost,text,dialogTitle));
 		}
 
 		if(GUI.Button(new Rect(100,300,100,100), "Share Image"))
@@ -35,10 +35,10 @@ public class ShareOnAndroid : MonoBehaviour
 			Debug.Log("Share image pressed");
 			
 			unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			adc = new AndroidJavaObject("com.example.sharingtest.Bridge");
+			bridge = new AndroidJavaObject("com.example.sharingtest.Bridge");
 			
 		 	currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-			Debug.Log(adc.CallStatic<string>("ShowImageSharingDialog",currentActivity,imagePath,dialogTitle));
+			Debug.Log(bridge.CallStatic<string>("ShowImageSharingDialog",currentActivity,imagePath,dialogTitle));
 		}
 
 	}

@@ -33,10 +33,10 @@ public class SoundController : MonoBehaviour {
         audio.mute = IsMute;
     }
 
-    void SetSFXVolume(float volume01)
+    void SetSFXVolume(float volume)
     {
         // Expects volume on a 0 to 100 scale. For example, 40 becomes 0.4.
-        audio.volume = volume01 / 100f;
+        audio.volume = volume / 100f;
     }
 
     public void AudioPlaySFX(int clipNo)

@@ -17,7 +17,7 @@ namespace IxlaVel.Gaming.Engine
         #region Instance members
 
         //Models
-        Mesh meshSessageType;
+        Mesh meshMessageType;
         Material materialMessageType;
 
         //Other Gameobjects
@@ -69,7 +69,7 @@ namespace IxlaVel.Gaming.Engine
         int noOfButtons;
         
         /// <summary>
-        /// Buttons made by CrateButtons, in the order they were added. SetButtonPosition parents
+        /// Buttons made by CreateButtons, in the order they were added. SetButtonPosition parents
         /// and places them in that same order.
         /// </summary>
         List<GameObject> buttons = new List<GameObject> ();
@@ -177,7 +177,7 @@ namespace IxlaVel.Gaming.Engine
         
             // Buttons must exist before they are placed; placing them also makes them children of
             // the box.
-            CrateButtons ();
+            CreateButtons ();
             SetButtonPosition ();
         }
 
@@ -189,7 +189,7 @@ namespace IxlaVel.Gaming.Engine
         /// Text and Cam. Ok gives one button, OkCancel two, YesOkNo three, and any other style
         /// gives Yes and No; the indexes used below must match the order of Add.
         /// </summary>
-        void CrateButtons ()
+        void CreateButtons ()
         {
             switch (messageBoxStyle)
             {
@@ -344,14 +344,14 @@ namespace IxlaVel.Gaming.Engine
         /// Start and GetResult read them later. Opening a second box before the first is answered
         /// makes both boxes use the newer caller and callback.
         /// </summary>
-        public static void Show (Component sender, string action, string message, MessageBoxStyle style, Vector2 messageOffset, Vector3 messageBoxOfset)
+        public static void Show (Component sender, string action, string message, MessageBoxStyle style, Vector2 messageOffset, Vector3 messageBoxOffset)
         {
             caller = sender;
             callBackFunction = action;
-            messageBoxOffsetFromScreen = messageBoxOfset; 
+            messageBoxOffsetFromScreen = messageBoxOffset; 
             MessageOffset = messageOffset;
             messageBoxStyle = style;
-            messageBoxOffsetFromScreen = messageBoxOfset;
+            messageBoxOffsetFromScreen = messageBoxOffset;
             // The name is MessageBox_ plus a random whole number from 0 to 499, padded to three
             // digits; 7 gives MessageBox_007.
             messageBoxName = "MessageBox_" + UnityEngine.Random.Range(0,500).ToString().PadLeft(3, '0');

@@ -18,7 +18,7 @@ namespace IxlaVel.Gaming.Engine
         /// Shared across calls and overwritten by every GetRegionalFont call.
         /// </summary>
         static Font lFont = new Font();
-        static Material lFontMatrial;
+        static Material lFontMaterial;
 
         public static LanguageData GetRegionalText(string xmlTag)
         {
@@ -62,12 +62,12 @@ namespace IxlaVel.Gaming.Engine
 
             // GetRegionalFont must yield a non-null material, since its colour is read right away
             // for the log line and as the default.
-            GetRegionalFont(out lFont, out lFontMatrial, language);
-			MyDebug.Log("MultilingualManager::GetRegionalText => Color: " + lFontMatrial.color);
-            fontcolr_r = lFontMatrial.color.r;
-            fontcolr_g = lFontMatrial.color.g;
-            fontcolr_b = lFontMatrial.color.b;
-            fontcolr_a = lFontMatrial.color.a;
+            GetRegionalFont(out lFont, out lFontMaterial, language);
+			MyDebug.Log("MultilingualManager::GetRegionalText => Color: " + lFontMaterial.color);
+            fontcolr_r = lFontMaterial.color.r;
+            fontcolr_g = lFontMaterial.color.g;
+            fontcolr_b = lFontMaterial.color.b;
+            fontcolr_a = lFontMaterial.color.a;
 
             if (dataTextAsset != null)
             {
@@ -85,8 +85,8 @@ namespace IxlaVel.Gaming.Engine
                     content.Code = xmlTag;
                     content.LanguageFont = lFont;
                     // The setter copies the material, so the colour set below changes only this
-                    // entry's copy and not the shared lFontMatrial.
-                    content.FontMaterial = lFontMatrial;
+                    // entry's copy and not the shared lFontMaterial.
+                    content.FontMaterial = lFontMaterial;
 
                     XmlNode oTemp = oNode.SelectSingleNode("Text");
                     if (oTemp != null)

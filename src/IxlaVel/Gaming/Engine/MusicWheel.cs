@@ -10,7 +10,7 @@ namespace IxlaVel.Gaming.Engine
 		private Vector2 center = Vector2.zero;
 		private Vector2 touchTopDirection = Vector2.zero;
 		
-		private Material materail = null;
+		private Material material = null;
 		private Vector2 textureOffsetValue;
 		private Rect rect = new Rect();
 		private Camera rectCam = null;
@@ -60,7 +60,7 @@ namespace IxlaVel.Gaming.Engine
 			this.parentAngleOffset = parentAngle;
 			this.sliderRing = slider;
 			CalculateRectTopDirection();
-			materail = this.offsetSlider.renderer.material;
+			material = this.offsetSlider.renderer.material;
 			textureOffsetValue = Vector2.zero;
 			clampedAngle = 360 - this.boundAngle;
 			clampedValueSet = (clampedAngle * maxSet)/360;
@@ -134,9 +134,9 @@ namespace IxlaVel.Gaming.Engine
 			return this.rotationValue;
 		}
 		
-		public float SetOffset(float rotaion01)
+		public float SetOffset(float rotation01)
 		{
-			this.rotationValue = Mathf.Clamp01(rotaion01);
+			this.rotationValue = Mathf.Clamp01(rotation01);
 			setRingBar();
 			return this.rotationValue;
 		}
@@ -154,7 +154,7 @@ namespace IxlaVel.Gaming.Engine
 				sliderRing.GetComponent<TextZero>().RotationMode = RotaionDirection.Forward;
 			}
 			textureOffsetValue.x = offsetValue;			
-			materail.mainTextureOffset = textureOffsetValue;
+			material.mainTextureOffset = textureOffsetValue;
 		}
 	}
 }

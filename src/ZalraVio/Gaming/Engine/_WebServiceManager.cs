@@ -454,14 +454,14 @@ namespace ZalraVio.Gaming.Engine
 			WebClient wc = new WebClient();
 			
 			MyDebug.Log("WebServiceManager::IPAddressFromURL => URL: " + url);
-			string DataURL = wc.DownloadString(url);
-			MyDebug.Log("WebServiceManager::IPAddressFromURL => DataURL: " + DataURL);
+			string json = wc.DownloadString(url);
+			MyDebug.Log("WebServiceManager::IPAddressFromURL => json: " + json);
 			
-			System.Collections.IDictionary xmlDict = new System.Collections.Generic.Dictionary<string, string>();
+			System.Collections.IDictionary jsonDict = new System.Collections.Generic.Dictionary<string, string>();
 			try
 			{
-				xmlDict = (System.Collections.IDictionary)IxlaVelMiniJSON.Json.Deserialize(DataURL) ?? xmlDict;
-				MyDebug.Log("Ditionary count : " + xmlDict.Count);
+				jsonDict = (System.Collections.IDictionary)IxlaVelMiniJSON.Json.Deserialize(json) ?? jsonDict;
+				MyDebug.Log("Ditionary count : " + jsonDict.Count);
 				
 			}
 			catch
@@ -471,16 +471,16 @@ namespace ZalraVio.Gaming.Engine
 			
 			if(key == "ip")
 			{
-				if(xmlDict.Contains("query"))
+				if(jsonDict.Contains("query"))
 				{
-					strAdd = xmlDict["query"].ToString();
+					strAdd = jsonDict["query"].ToString();
 				}
 			}
 			else if(key == "country")
 			{
-				if(xmlDict.Contains("country"))
+				if(jsonDict.Contains("country"))
 				{
-					strAdd = xmlDict["country"].ToString();
+					strAdd = jsonDict["country"].ToString();
 				}
 			}			
 			return strAdd;

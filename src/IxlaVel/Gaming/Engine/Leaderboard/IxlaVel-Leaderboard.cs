@@ -113,18 +113,18 @@ public class Leaderboards
 	/// </summary>
 	/// <returns>True if the leaderboard exists.</returns>
 	/// <param name="leaderboardID">Leaderboard ID</param>     
-	public bool GetScores(string leaderboardID, out string[] socreDetail)
+	public bool GetScores(string leaderboardID, out string[] scoreDetail)
 	{   	
 		bool isSuccess 		= false;
 		// Pre-filled with empty strings so callers get usable output even when the board is
 		// missing.
-		socreDetail             = new string[2] {string.Empty, string.Empty};
+		scoreDetail             = new string[2] {string.Empty, string.Empty};
 
 		if(IsContains(leaderboardID)) {
 			lBoard = Get(leaderboardID);			
 			// Each line in both strings ends in a newline, including the last; names and values
 			// line up by line.
-			lBoard.GetBestScore(out socreDetail);
+			lBoard.GetBestScore(out scoreDetail);
 			isSuccess = true;
 		} else {
 			MyDebug.LogError("Leaderboards::GetScores => leaderboard: "+leaderboardID+" does not exsits..");
@@ -208,7 +208,7 @@ public class Leaderboard
 	public int MaxScoresToStore;
 	
 	[XmlAttribute("Type")]
-	public LeaderboardType BoradType;
+	public LeaderboardType BoardType;
 	
 	[XmlAttribute("Short")]
 	public ShortMethod ShortSystem;	
@@ -232,13 +232,13 @@ public class Leaderboard
 		ID				= leaderboardID;
 		Name 			= name;
 		MaxScoresToStore= maxNoScoresToStore;		
-		BoradType 		= type;
+		BoardType 		= type;
 		ShortSystem 	= shortMethod;
 	}
 
 	public void SortScore() 
 	{
-		switch(BoradType) {
+		switch(BoardType) {
 		case LeaderboardType.Score:
 			ShortBestScore();
 			break;
