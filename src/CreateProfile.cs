@@ -305,9 +305,7 @@ public class CreateProfile : MonoBehaviour
 		// empty result brings back the placeholder.
 		if(isFirstNameSU && OSKeyboard.done)
 		{
-			string tempFirstName = OSKeyboard.text;
-			FirstNameSU.text = tempFirstName;
-			FirstName = tempFirstName;
+			FirstNameSU.text = FirstName = OSKeyboard.text;
 			isFirstNameSU = false;
 			IsMoveScreen = false;
 
@@ -343,9 +341,7 @@ public class CreateProfile : MonoBehaviour
 		
 		if(isLastNameSU && OSKeyboard.done)
 		{
-			string tempLastName = OSKeyboard.text;
-			LastNameSU.text = tempLastName;
-			LastName = tempLastName;
+			LastNameSU.text = LastName = OSKeyboard.text;
 			isLastNameSU = false;
 			IsMoveScreen = false;
 
@@ -382,9 +378,7 @@ public class CreateProfile : MonoBehaviour
 		
 		if(isEMailIDSU && OSKeyboard.done)
 		{
-			string tempEMailID = OSKeyboard.text;
-			EMailIDSU.text = tempEMailID;
-			EMailID = tempEMailID;
+			EMailIDSU.text = EMailID = OSKeyboard.text;
 			isEMailIDSU = false;
 			IsMoveScreen = false;
 
@@ -507,9 +501,7 @@ public class CreateProfile : MonoBehaviour
 		
 		if(isEMailIDLI && OSKeyboard.done)
 		{
-			string tempEmaiID = OSKeyboard.text;
-			EMailIDLI.text = tempEmaiID;
-			EMailID = tempEmaiID;
+			EMailIDLI.text = EMailID = OSKeyboard.text;
 			isEMailIDLI = false;
 			IsMoveScreen = false;
 

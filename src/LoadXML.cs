@@ -159,8 +159,7 @@ public class LoadXML : MonoBehaviour
             TextAsset xmlText = (TextAsset)Resources.Load("Config/gameconfiguration", typeof(TextAsset));
             currentConfigurations = xmlText.text;
 
-            Configurations loaded = new Configurations();
-            loaded = (Configurations)GameEngine.Deserialize(typeof(Configurations), currentConfigurations, SerializationType.XML);
+            Configurations loaded = (Configurations)GameEngine.Deserialize(typeof(Configurations), currentConfigurations, SerializationType.XML);
 
             if (loaded != null)
             {

@@ -658,9 +658,7 @@ public class ProfileMainMenu : MonoBehaviour
 		}
 		if (isFirstName && keyboard.done)
 		{
-			string fname = keyboard.text;
-			TMFirstName.text = fname;
-			FirstName = fname;
+			TMFirstName.text = FirstName = keyboard.text;
 			isFirstName = false;
 			isMoveScreen = false;
 		}
@@ -684,9 +682,7 @@ public class ProfileMainMenu : MonoBehaviour
 		}
 		if (isLastName && keyboard.done)
 		{
-			string lname = keyboard.text;
-			TMLastName.text = lname;
-			LastName = lname;
+			TMLastName.text = LastName = keyboard.text;
 			isLastName = false;
 			isMoveScreen = false;
 		}

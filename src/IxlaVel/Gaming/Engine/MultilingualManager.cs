@@ -71,7 +71,7 @@ namespace IxlaVel.Gaming.Engine
 
             if (dataTextAsset != null)
             {
-                msgDataXmlDoc.LoadXml(dataTextAsset.text.ToString());
+                msgDataXmlDoc.LoadXml(dataTextAsset.text);
                 // Selects the first Data element whose Code child equals the tag.
                 string sPath = "Language/Data[Code='" + xmlTag + "']";
                 XmlNode oNode = msgDataXmlDoc.SelectSingleNode(sPath);

@@ -574,9 +574,8 @@ namespace IxlaVel.Gaming.Engine
                 // sign-in fails with the 306 text.
                 if (!_PGS.IsFBLoaded && regType == "Facebook")
                 {
-                    Dictionary<string, object> temp = result as Dictionary<string, object>;
                     Dictionary<string, object> data = new Dictionary<string, object>();
-                    GameEngine.ReGenHashTableData(temp, ref data, string.Empty);
+                    GameEngine.ReGenHashTableData(result as Dictionary<string, object>, ref data, string.Empty);
                     if (!data.ContainsKey("email"))
                     {
                         message = MultilingualManager.GetRegionalText("306", _PGS.Language).Message;
@@ -794,8 +793,7 @@ namespace IxlaVel.Gaming.Engine
             {
                 if (isFreshLogin && !isSignup)
                 {
-                    string temp = MultilingualManager.GetRegionalText("100", _PGS.Language).Message;
-                    EtceteraAndroid.showAlert(_PGS.MLProfileMessageBoxTitle, temp, "OK!");
+                    EtceteraAndroid.showAlert(_PGS.MLProfileMessageBoxTitle, MultilingualManager.GetRegionalText("100", _PGS.Language).Message, "OK!");
                 }
             }            
             _PGS.FuseAPIData.Clear();
