@@ -42,7 +42,6 @@ public class CreateProfile : MonoBehaviour
 	/// back toward zero once it is false.
 	/// </summary>
 	public static bool IsMoveScreen = false;
-	private static System.Collections.Generic.Dictionary<string, int> go;
 
 	void Start()
 	{

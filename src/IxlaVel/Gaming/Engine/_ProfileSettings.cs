@@ -60,9 +60,6 @@ namespace IxlaVel.Gaming.Engine
 
         private bool isFacebook, isSignup, isResendVerification, isFreshLogin;
 
-        //DataValidation
-        private static Dictionary<string, int> gs;
-
         //Events
         public static event Action CloseButtonCall;
 
