@@ -80,11 +80,11 @@ namespace IxlaVel.Gaming.Engine
         // Update is called every frame, if the MonoBehaviour is enabled.
         void Update ()
         {
-            // Checked every frame. A hit posts an AudioPlaySFX notification with data 0 and sends
-            // GetResult to the parent box, which destroys itself and its buttons.
+            // Checked every frame. A hit posts an AudioPlaySFX notification with the click clip and
+            // sends GetResult to the parent box, which destroys itself and its buttons.
             if (buttonRect.Contains (IxlaVelInputMBoxBase.TouchUp)) {
                 
-                NotificationCentre.PostNotification (new Notification (this, "AudioPlaySFX", 0));
+                NotificationCentre.PostNotification (new Notification (this, "AudioPlaySFX", _PGS.ClickClipNo));
                 transform.parent.SendMessage ("GetResult", ButtonValue, SendMessageOptions.DontRequireReceiver);
             }
         }
